@@ -1,0 +1,43 @@
+namespace Autodesk.Inventor.RFATranslator.Translate.Component
+{
+    using System;
+    using System.Collections.Generic;
+
+    [Serializable]
+    public class Loft : Feature
+    {
+        /// <summary>
+        /// Each section is a ProfileAndSketch or an EdgeLoop. Accept silently skips anything else,
+        /// and it calls no base Accept.
+        /// </summary>
+        public List<object> Sections;
+
+        public Loft(ElementManager elementManager) : base(elementManager)
+        {
+            this.Sections = new List<object>();
+        }
+
+        public override void Accept(IVisitor visitor)
+        {
+            foreach (object obj in this.Sections)
+            {
+                if (obj is ProfileAndSketch)
+                {
+                    // Profiles must not be null, or the foreach throws.
+                    foreach (Profile profile in (obj as ProfileAndSketch).Profiles)
+                    {
+                        profile.Accept(visitor);
+                    }
+                    continue;
+                }
+                if (obj is EdgeLoop)
+                {
+                    (obj as EdgeLoop).Accept(visitor);
+                }
+            }
+        }
+
+        public override Feature.FeatureType Type =>
+            Feature.FeatureType.Loft;
+    }
+}
