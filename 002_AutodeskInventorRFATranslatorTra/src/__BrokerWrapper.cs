@@ -10,6 +10,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange
   using System.Xml.Serialization;
 
   using Text = System.Text;
+  using Path = System.IO.Path;
 
   /// <summary>
   /// This class is responsible for generating Revit and IFC files through the external

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 using Inventor;
 
@@ -44,7 +44,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
 
                 var invExtrudeDefinition = invExtrudeFeature.Definition;
                 var invPlanarSketch = invExtrudeDefinition.Profile.Parent as PlanarSketch;
-                UnitVector invProfileNormal = invPlanarSketch.PlanarEntityGeometry.Normal;
+                global::Inventor.UnitVector invProfileNormal = invPlanarSketch.PlanarEntityGeometry.Normal;
 
                 // Check extrude extent settings
                 if (invExtrudeDefinition.ExtentType == ExtentTypeEnum.kToExtent)
@@ -145,7 +145,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
         /// A planar extent entity passes only when its normal is parallel to the extrude direction.
         /// Point entities always pass, and any other entity fails.
         /// </summary>
-        private bool CheckExtentEntity(object invExtentEntity, UnitVector invExtentDirection)
+        private bool CheckExtentEntity(object invExtentEntity, global::Inventor.UnitVector invExtentDirection)
         {
             invExtentEntity = GetFirstExtentEntity(invExtentEntity);
             if (_inventorGeometryUtil.IsPlanarObject(invExtentEntity))

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Inventor;
 
 namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers

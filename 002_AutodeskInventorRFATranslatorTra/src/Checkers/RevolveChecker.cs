@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 using Inventor;
@@ -54,7 +54,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
 
                 // A non-SketchLine axis makes the cast yield null, and the next line then throws
                 // NullReferenceException, which the COMException handler does not catch.
-                var invAxisLine = invRevolve.AxisEntity as SketchLine;
+                var invAxisLine = invRevolve.AxisEntity as global::Inventor.SketchLine;
                 var revitAxisLine = _lineExtractor.Extract(invAxisLine.Geometry3d);
 
                 bool isExtantDirectionCorrect = true;
@@ -107,7 +107,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
         /// Returns false if profile entities fall on both sides of the axis line. Each entity is
         /// judged by the centre of its range box.
         /// </summary>
-        private bool CheckAxisBetweenProfile(Profile invProfile, SketchLine invAxisLine)
+        private bool CheckAxisBetweenProfile(global::Inventor.Profile invProfile, global::Inventor.SketchLine invAxisLine)
         {
             // this function heavily rely on the fact that our revolve profile 
             // plane is just xy plane, and our revolve axis is always vertical (y-axis) 
@@ -125,7 +125,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
 
             foreach (ProfilePath invProfilePath in invProfile)
             {
-                foreach (ProfileEntity invProfileEntity in invProfilePath)
+                foreach (global::Inventor.ProfileEntity invProfileEntity in invProfilePath)
                 {
                     if (_inventorGeometryUtil.IsDegradedProfileEntity(invProfileEntity))
                     {

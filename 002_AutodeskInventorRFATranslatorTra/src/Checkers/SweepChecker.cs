@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 using Inventor;
@@ -108,7 +108,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
 
             try
             {
-                foreach (PathEntity pathEntity in invPath)
+                foreach (global::Inventor.PathEntity pathEntity in invPath)
                 {
                     double[] points;
                     double[] coefficients;

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 using Asset = Autodesk.Inventor.RFATranslator.Translate.Component.Asset;
 

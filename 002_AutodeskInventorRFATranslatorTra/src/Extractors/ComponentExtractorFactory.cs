@@ -1,5 +1,5 @@
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.RFAExportSettings;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.RFAExportSettings;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 using Inventor;
@@ -332,7 +332,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
         /// Builds one connector extractor chain for a single BIM connector. The item and vector
         /// extractors are shared by the base extractor and the type-specific extractor.
         /// </summary>
-        public IConnectorExtractor GetConnectorExtractor(BIMConnector invBIMConnector)
+        public IConnectorExtractor GetConnectorExtractor(global::Inventor.BIMConnector invBIMConnector)
         {
             IConnectorItemExtractor connectorItemExtractor = new ConnectorItemExtractor();
             IParameterUtils parameterUtils = new ParameterUtils(_invPartDocument.UnitsOfMeasure);

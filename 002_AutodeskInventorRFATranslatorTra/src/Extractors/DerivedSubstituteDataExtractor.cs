@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Inventor;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 using DerivedSubstituteException = Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils.DerivedSubstituteDataExtractorException;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Resources;

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.IO;
 using Inventor;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 using DerivedSubstituteGeometriesExtractorException = Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils.DerivedSubstituteGeometriesExtractorException;
 

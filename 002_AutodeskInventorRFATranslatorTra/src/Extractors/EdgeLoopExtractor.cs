@@ -1,7 +1,7 @@
 using System;
 using Inventor;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 using EdgeLoop = Autodesk.Inventor.RFATranslator.Translate.Component.EdgeLoop;
 

@@ -1,9 +1,9 @@
 using System;
 
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.Element;
-using Autodesk.Inventor.RFATranslator.Translate.Component.Feature;
-using Autodesk.Inventor.RFATranslator.Translate.Component.Geometry;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.Element;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.Feature;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.Geometry;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 
 namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors

@@ -16,9 +16,9 @@ using InvPlane = Inventor.Plane;
 using InvUnitVector = Inventor.UnitVector;
 using InvCOMException = System.Runtime.InteropServices.COMException;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.Extrusion;
-using Autodesk.Inventor.RFATranslator.Translate.Component.Feature;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.Extrusion;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.Feature;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 
 namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors

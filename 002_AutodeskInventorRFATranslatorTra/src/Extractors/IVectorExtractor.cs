@@ -9,7 +9,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
     /// </summary>
     internal interface IVectorExtractor
     {
-        Component.Vector Extract(UnitVector invUnitVector);
+        Component.Vector Extract(global::Inventor.UnitVector invUnitVector);
 
         Component.Vector Extract(global::Inventor.Vector invVector);
 

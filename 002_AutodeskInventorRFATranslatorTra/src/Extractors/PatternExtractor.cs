@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 
 namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
 {

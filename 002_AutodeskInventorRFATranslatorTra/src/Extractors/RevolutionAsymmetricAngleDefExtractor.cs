@@ -1,8 +1,8 @@
 using System.Runtime.InteropServices;
 
 using Autodesk.Inventor.RFATranslator.Translate.Component;
-using Autodesk.Inventor.RFATranslator.Translate.Component.Feature;
-using Autodesk.Inventor.RFATranslator.Translate.Component.Revolution;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.Feature;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.Revolution;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 
 using InvApp = global::Inventor.Application;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using Inventor;
+using Path = System.IO.Path;
 
 namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
 {
@@ -10,7 +11,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
         public static string GetConfigurationPath(InventorServer inventorServer)
         {
             // Add relative configuration path to consider a build installation which might be ported to another machine.
-            string configurationPath = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "BIM Content Design Data\\Support\\");
+            string configurationPath = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), "BIM Content Design Data", "Support");
 
             // A support folder beside the executing assembly wins over any project or application
             // setting, so a copied build keeps working on another machine.
@@ -39,7 +40,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
 
             // Note the folder name here differs from the one beside the assembly ("BIM Content"
             // versus "BIM Content Design Data").
-            return Path.Combine(projectDataPath, "BIM Content\\Support\\");
+            return Path.Combine(projectDataPath, "BIM Content", "Support");
         }
 
         public static string GetConfigurationPathWithLanguageName(InventorServer inventorServer)

@@ -1,5 +1,5 @@
 using System;
-using Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
+using static Autodesk.Inventor.RFATranslator.Translate.Component.ErrorDefinitions;
 
 namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
 {

@@ -168,7 +168,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
             string famType = string.Empty;
             try
             {
-                BIMComponentDescription bimComponent = InventorAPIUtils.GetBIMComponent(invDocument).ComponentDescription;
+                global::Inventor.BIMComponentDescription bimComponent = InventorAPIUtils.GetBIMComponent(invDocument).ComponentDescription;
                 // get component type
                 int famCat = bimComponent.RevitFamilyCategory;
                 FileManager fileManager = inventorApp.FileManager;

@@ -15,7 +15,8 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             /// <summary>
             /// The Begin and End entries only mark ranges, and GetStatus tests strictly between
             /// them, so the markers themselves are never classified as errors. A new error code
-            /// must sit between ErrorBegin and ErrorEnd, or it falls into another status.
+            /// must sit between ErrorBegin and ErrorEnd (or ExchangeErrorBegin and ExchangeErrorEnd),
+            /// or it falls into another status.
             /// </summary>
             ErrorBegin = 2,
             ErrorUnknown = 3,
@@ -138,7 +139,161 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             WarningCreateFaceAppearance = 0x71,
             RevitFailureWarning = 0x72,
             RevitFailureError = 0x73,
-            InformationEnd = 0x74
+            InformationEnd = 0x74,
+            /// <summary>
+            /// The codes below are the ones the Exchange layer reports. Undefined is the default, like
+            /// ErrorUndefined.
+            /// </summary>
+            Undefined = ErrorUndefined,
+            /// <summary>
+            /// Codes strictly between FatalBegin and FatalEnd end the whole part: Status.Fatal.
+            /// </summary>
+            FatalBegin = 0x100,
+            InternalError = 0x101,
+            INVENTOR_DEFINITION = 0x102,
+            IMPORT_FILE_NOT_EXIST = 0x103,
+            FatalEnd = 0x104,
+            /// <summary>
+            /// Codes strictly between ExchangeErrorBegin and ExchangeErrorEnd are reported as
+            /// Status.Error.
+            /// </summary>
+            ExchangeErrorBegin = 0x200,
+            Unknown = 0x201,
+            NotSupportedFeatureType = 0x202,
+            NotSupportedSickStatus = 0x203,
+            NotSupportedExtrusionExtent = 0x204,
+            NotSupportedToNext = 0x205,
+            NotSupportedAllForNewSolid = 0x206,
+            NotSupportedAllForJoin = 0x207,
+            NotSupportedIntersection = 0x208,
+            NotSupportedTaperAngle = 0x209,
+            NotSupportedSketchProfile = 0x20a,
+            NotSupportedAxisBetweenProfile = 0x20b,
+            NotSupportedRevolveExtent = 0x20c,
+            NotSupportedSweepType = 0x20d,
+            NotSupportedSweepOrientation = 0x20e,
+            NotSupportedSweepSketchPlane = 0x20f,
+            NotSupportedSweepPath = 0x210,
+            ExtractUnknown = 0x211,
+            ExtractFeatureAggregation = 0x212,
+            ExtractSolid = 0x213,
+            ExtractGeometry = 0x214,
+            ExtractParameter = 0x215,
+            ExtractParameterAggregation = 0x216,
+            ExtractParameterUnit = 0x217,
+            ExtractParameterFormula = 0x218,
+            ExtractSketch = 0x219,
+            ExtractSketchPlane = 0x21a,
+            ExtractSketchAggregation = 0x21b,
+            ExtractSketchCurveAggregation = 0x21c,
+            ExtractSketchCurve = 0x21d,
+            ExtractSketchDimension = 0x21e,
+            ExtractFace = 0x21f,
+            ExtractEdge = 0x220,
+            ExtractLine = 0x221,
+            ExtractArc = 0x222,
+            ExtractCircle = 0x223,
+            ExtractEllipse = 0x224,
+            ExtractSpline = 0x225,
+            ExtractPoint = 0x226,
+            ExtractProperty = 0x227,
+            ExtractPropertyAggregation = 0x228,
+            ExtractConnector = 0x229,
+            ExtractConnectorAggregation = 0x22a,
+            ExtractConnectorLinkeAggregation = 0x22b,
+            ExtractConnectorGeometry = 0x22c,
+            ExtractConnectorLink = 0x22d,
+            CreatorUnkown = 0x22e,
+            CreatorLost = 0x22f,
+            CreatorParamaterName = 0x230,
+            CreatorParameterFamilyType = 0x231,
+            CreatorParameterUnitType = 0x232,
+            CreatorParameterProperty = 0x233,
+            CreatorParameterFormula = 0x234,
+            CreatorParameterCreation = 0x235,
+            CreatorParameterValue = 0x236,
+            CreatorSketchPlane = 0x237,
+            CreatorFaceBySketchPlane = 0x238,
+            CreatorFaceBySketching = 0x239,
+            CreatorFaceAggregation = 0x23a,
+            CreatorFaceBySolidCutting = 0x23b,
+            CreatorEdges = 0x23c,
+            CreatorSketch = 0x23d,
+            CreatorSketchDimension = 0x23e,
+            CreatorSketchCurveThree = 0x23f,
+            CreatorSketckCurveAggregation = 0x240,
+            CreatorFamilyParameterBySketching = 0x241,
+            CreatorFamilyParameterByModelGeometry = 0x242,
+            CreatorSolid = 0x243,
+            CreatorProperty = 0x244,
+            CreatorPropertyAggregation = 0x245,
+            CreatorPropertyValue = 0x246,
+            CreatorConnector = 0x247,
+            CreatorConnectorAttachment = 0x248,
+            CreatorConnectorLink = 0x249,
+            CreatorConnectorLinkConnectorFail = 0x24a,
+            CreatorElement = 0x24b,
+            ExtrusionDebossingError = 0x24c,
+            ExtrusionEmbossingError = 0x24d,
+            ExtrusionExtentDirectionError = 0x24e,
+            ExtrusionNewBodyError = 0x24f,
+            ExtrusionProfileError = 0x250,
+            ExtrusionTaperAngleError = 0x251,
+            ExtrusionThroughAllError = 0x252,
+            RevolveAxisInvalidError = 0x253,
+            RevolveSpinDirectionError = 0x254,
+            SweepPathProfileError = 0x255,
+            SweepProfileNormalError = 0x256,
+            SweepTypeNotSupported = 0x257,
+            InvFeatureHealthStatusFailureError = 0x258,
+            InvNonSolidError = 0x259,
+            UnsupportedFeatureTypeError = 0x25a,
+            NoHandlerDefined = 0x25b,
+            Fail = 0x25c,
+            NotSupportedExchangeEntity = 0x25d,
+            SketchArc = 0x25e,
+            PROFILE_EXTRACT_ERROR = 0x25f,
+            PROFILEPATH_EXTRACT_ERR = 0x260,
+            PROFILE_LINE_ERROR = 0x261,
+            PROFILE_ARC_ERROR = 0x262,
+            PROFILE_CIRCLE_ERROR = 0x263,
+            FeatureSketchPathPathError = 0x264,
+            PLANAR_FACE_HOSTFEATURE_ERR = 0x265,
+            CylindricalFaceExtractor_Default = 0x266,
+            RevolvedFace = 0x267,
+            UnexpectedDataError = 0x268,
+            NoAxisParameter = 0x269,
+            ExtractSolidBodyFailed = 0x26a,
+            FailedToParseInventorData = 0x26b,
+            ExtentTypeNotSupportedAndentTypeNotSupported = 0x26c,
+            ExtractRevolutionFailed = 0x26d,
+            RevolutionFeature = 0x26e,
+            FeatureExtractPatternError = 0x26f,
+            FailedToExtractConnectorDefinition = 0x270,
+            UnhandledException = 0x271,
+            INVENTOR_VALUE_NULL = 0x272,
+            ConnectorDefinitionReadError = 0x273,
+            ConnectorDefinitionBaseExtractor_DefaultErrorCode = 0x274,
+            ConnectorDefinitionBaseExtractor_LocationExtractorFailed = 0x275,
+            ConnectorLinkExtractor_DefaultErrorCode = 0x276,
+            ExchangeErrorEnd = 0x277,
+            /// <summary>
+            /// Codes strictly between ExchangeWarningBegin and ExchangeWarningEnd are reported as
+            /// Status.Warning.
+            /// </summary>
+            ExchangeWarningBegin = 0x300,
+            ExtractSketchPlaneFailed = 0x301,
+            FailedToExtractReferencePlane = 0x302,
+            MissingDependenceError = 0x303,
+            IgnoredSweepProfileOrientation = 0x304,
+            ExtractAppearanceExtractFailure = 0x305,
+            FailedToExtractBody = 0x306,
+            ExtractAssetFailed = 0x307,
+            CreatorParameterShared = 0x308,
+            ExportSurfaceGeometries = 0x309,
+            ExportParameterUnit = 0x30a,
+            ExportParameterFormula = 0x30b,
+            ExchangeWarningEnd = 0x30c
         }
 
         /// <summary>
@@ -166,6 +321,18 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             {
                 return ErrorDefinitions.Status.Information;
             }
+            if ((((int) ErrorDefinitions.ErrorCode.FatalBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.FatalEnd)))
+            {
+                return ErrorDefinitions.Status.Fatal;
+            }
+            if ((((int) ErrorDefinitions.ErrorCode.ExchangeErrorBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.ExchangeErrorEnd)))
+            {
+                return ErrorDefinitions.Status.Error;
+            }
+            if ((((int) ErrorDefinitions.ErrorCode.ExchangeWarningBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.ExchangeWarningEnd)))
+            {
+                return ErrorDefinitions.Status.Warning;
+            }
             return ErrorDefinitions.Status.Unknown;
         }
 
@@ -178,8 +345,13 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             Unknown,
             Information,
             Ok,
+            /// <summary>
+            /// From Normal on the values rise with severity; a log node ended without errors is Normal.
+            /// </summary>
+            Normal,
             Warning,
-            Error
+            Error,
+            Fatal
         }
 
         /// <summary>

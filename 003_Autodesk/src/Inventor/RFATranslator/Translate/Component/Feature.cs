@@ -38,7 +38,10 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
         {
             PositiveExtentDirection,
             NegativeExtentDirection,
-            SymmetricExtentDirection
+            SymmetricExtentDirection,
+            Positive = PositiveExtentDirection,
+            Negative = NegativeExtentDirection,
+            Symmetric = SymmetricExtentDirection
         }
 
         public enum FeatureType
@@ -56,7 +59,8 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             Unknown = 0,
             Join = 1,
             Cut = 2,
-            NewBody = 3
+            NewBody = 3,
+            Add = 4
         }
     }
 }
