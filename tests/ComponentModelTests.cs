@@ -54,7 +54,7 @@ namespace RFATranslator.Tests
 
             var part = new Part();
             Assert.True(part.TransformByOrientation(V(0, 0, 1)).IsEqualTo(V(0, 0, 1)));
-            part.OrientationTransform = new Matrix { [1, 1] = 0, [1, 2] = -1, [2, 1] = 1, [2, 2] = 0, Translation = V(7, 7, 7) };
+            part.BIMComponentDescription = new BIMComponentDescription { OrientationTransform = new Matrix { [1, 1] = 0, [1, 2] = -1, [2, 1] = 1, [2, 2] = 0, Translation = V(7, 7, 7) } };
             Assert.True(part.TransformByOrientation(V(0, 1, 0)).IsEqualTo(V(0, 0, 1)));
         }
 

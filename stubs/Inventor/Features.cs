@@ -18,6 +18,8 @@ namespace Inventor
         public bool Suppressed { get; set; }
         public HealthStatusEnum HealthStatus { get; set; } = HealthStatusEnum.kUpToDateHealth;
         public SurfaceBodies SurfaceBodies { get; set; } = new SurfaceBodies();
+        public Faces Faces { get; set; } = new Faces();
+        public Asset Appearance { get; set; }
     }
 
     public class ExtrudeFeature : PartFeature
@@ -26,6 +28,8 @@ namespace Inventor
         public ExtrudeDefinition Definition { get; set; }
         public Parameter TaperAngle { get; set; }
         public Parameter TaperAngleTwo { get; set; }
+        public Faces StartFaces { get; set; } = new Faces();
+        public Faces EndFaces { get; set; } = new Faces();
     }
 
     // Extent and ExtentTwo hold DistanceExtent, ThroughAllExtent, ToExtent or FromToExtent objects.
@@ -97,6 +101,14 @@ namespace Inventor
         public PartFeatureOperationEnum Operation { get; set; }
     }
 
+    // Sections holds the loft's sections in order: Profile objects or Face objects.
+    public class LoftFeature : PartFeature
+    {
+        public LoftFeature() => this.Type = ObjectTypeEnum.kLoftFeatureObject;
+        public ObjectCollection Sections { get; set; } = new ObjectCollection();
+        public PartFeatureOperationEnum Operation { get; set; }
+    }
+
     public class PathSweepDef
     {
         public SweepProfileOrientationEnum ProfileOrientation { get; set; }
@@ -145,6 +157,7 @@ namespace Inventor
         public EdgeLoops EdgeLoops { get; set; } = new EdgeLoops();
         public bool IsParamReversed { get; set; }
         public SketchEntity _CreatedFromCurve { get; set; }
+        public Asset Appearance { get; set; }
         public SurfaceTypeEnum SurfaceType => this.Geometry switch
         {
             Plane => SurfaceTypeEnum.kPlaneSurface,

@@ -7,7 +7,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
     /// Builds extractors for a derived substitute component, with one element factory serving every
     /// element-factory role.
     /// </summary>
-    class DerivedSubstituteComponentExtractorFactory : IDerivedSubstituteComponentExtractorFactory
+    class DerivedSubstituteComponentExtractorFactory : IDerivedSubstituteComponentExtractorFactory, IConnectorExtractorFactory
     {
         public DerivedSubstituteComponentExtractorFactory(IDerivedSubstituteElementFactory derivedSubstituteElementFactory, IInventorObjectManager inventorObjectManager, 
             Document invDocument, IExtractorLogWriter logWriter)

@@ -44,7 +44,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
         void GetCurveInfoAtStartMidEndPoints(global::Inventor.CurveEvaluator invCurveEvaluator, out double[] Points, out double[] Tangents);
 
         /// <summary>
-        /// Widens minValue and maxValue in place, so the caller must set them before the call.
+        /// Narrows minValue and maxValue in place, so the caller must set them before the call.
         /// </summary>
         void GetExtrusionThroughAllRange(global::Inventor.SurfaceBody invSurfaceBody, Component.Plane sketchPlane,
             Feature.FeatureExtentDirection extentDirection, double scale, ref double minValue, ref double maxValue);

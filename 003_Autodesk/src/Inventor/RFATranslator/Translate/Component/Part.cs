@@ -31,9 +31,11 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
         public AppearancesData AppearancesData { get; set; }
 
         /// <summary>
-        /// The transform from the part's model frame to the family's frame; the identity until set.
+        /// The transform from the part's model frame to the family's frame, from the BIM
+        /// description; the identity without one.
         /// </summary>
-        public Matrix OrientationTransform { get; set; } = new Matrix();
+        public Matrix OrientationTransform =>
+            this.BIMComponentDescription?.OrientationTransform ?? new Matrix();
 
         /// <summary>
         /// Applies the rotation of OrientationTransform to v.
