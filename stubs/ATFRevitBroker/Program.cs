@@ -41,7 +41,7 @@ namespace ATFRevitBroker
                 throw new ArgumentException("cannot make a '" + Path.GetExtension(output) + "' file: " + output);
             var settings = XDocument.Load(xmlFile);
             var lines = new List<string> { "ATFRevitBroker stand-in " + format + " from " + settings.Root.Name.LocalName };
-            lines.AddRange(settings.Descendants().Where(e => TypeName(e).EndsWith("FamilyType") && !e.HasElements).Select(e => "Family type: " + e.Value));
+            lines.AddRange(settings.Descendants().Where(e => TypeName(e).EndsWith("FamilyType") && !e.HasElements).Select(e => "Family type: " + e.Value).Distinct());
             lines.AddRange(Named(settings, "Parameter").Select(n => "Parameter: " + n));
             lines.AddRange(Named(settings, "Connector").Select(n => "Connector: " + n));
             lines.Add("Units: " + units);

@@ -55,9 +55,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
                     break;
 
                 case ObjectTypeEnum.kLoftFeatureObject:
-                    // A loft is supported only for the Profile template type; for any other
+                    // A loft is supported only for the GenericModelAdaptive template type; for any other
                     // template it is reported as unsupported.
-                    if (revitFamilyTemplateType == RFAExportSettings.RevitFamilyTemplateType.Profile)
+                    if (revitFamilyTemplateType == RFAExportSettings.RevitFamilyTemplateType.GenericModelAdaptive)
                     {
                         featureChecker.UnsupportedChecker = new UnsupportedFeatureChecker(true);
                         featureChecker.GeneralChecker = new GeneralFeatureChecker();
