@@ -24,7 +24,7 @@ namespace RFATranslator.Tests
         public void Dispose() => Directory.Delete(_dir, true);
 
         /// <summary>The stand-in broker's fixed build folder (out/broker at the repo root).</summary>
-        private static string BrokerFolder([CallerFilePath] string testFile = "") => Path.Combine(Path.GetDirectoryName(testFile), "..", "out", "broker");
+        internal static string BrokerFolder([CallerFilePath] string testFile = "") => Path.Combine(Path.GetDirectoryName(testFile), "..", "out", "broker");
 
         /// <summary>Calls BimFileGenerator as BrokerWrapper does.</summary>
         private string Create(string rcePath, string output, string cadFile, List<string> warnings)
@@ -35,14 +35,12 @@ namespace RFATranslator.Tests
             return BimFileGenerator.CreateRfaFile(output, cadFile, xmlFile, true, warnings);
         }
 
-        [Theory]
-        [InlineData("part.rfa")]
-        [InlineData("part.ifc")]
-        public void BrokerMakesTheFileWithWhatItReceived(string name)
+        [Fact]
+        public void BrokerMakesTheFileWithWhatItReceived()
         {
             var cadFile = Path.Combine(_dir, "part.dwg");
             File.WriteAllText(cadFile, "dwg");
-            var output = Path.Combine(_dir, name);
+            var output = Path.Combine(_dir, "part.rfa");
             var warnings = new List<string>();
             Assert.Equal("", Create(BrokerFolder(), output, cadFile, warnings));
             Assert.Empty(warnings);

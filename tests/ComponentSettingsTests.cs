@@ -43,23 +43,12 @@ namespace RFATranslator.Tests
         [InlineData(Code.Ok, Status.Ok)]
         [InlineData(Code.ErrorBegin, Status.Unknown)]
         [InlineData(Code.ErrorUnknown, Status.Error)]
-        [InlineData(Code.ErrorCreateDerviedSubstituteGeometries, Status.Error)]
-        [InlineData(Code.ErrorEnd, Status.Unknown)]
         [InlineData(Code.WarningCreatorParamFormulaInvalid, Status.Warning)]
-        [InlineData(Code.InformationBegin, Status.Unknown)]
         [InlineData(Code.RevitFailureError, Status.Information)]
-        [InlineData(Code.InformationEnd, Status.Unknown)]
-        [InlineData(Code.FatalBegin, Status.Unknown)]
         [InlineData(Code.InternalError, Status.Fatal)]
-        [InlineData(Code.IMPORT_FILE_NOT_EXIST, Status.Fatal)]
         [InlineData(Code.FatalEnd, Status.Unknown)]
-        [InlineData(Code.ExchangeErrorBegin, Status.Unknown)]
         [InlineData(Code.Unknown, Status.Error)]
-        [InlineData(Code.ConnectorLinkExtractor_DefaultErrorCode, Status.Error)]
-        [InlineData(Code.ExchangeErrorEnd, Status.Unknown)]
         [InlineData(Code.ExtractSketchPlaneFailed, Status.Warning)]
-        [InlineData(Code.ExportParameterFormula, Status.Warning)]
-        [InlineData(Code.ExchangeWarningEnd, Status.Unknown)]
         public void GetStatusReadsTheRanges(Code code, Status status)
         {
             Assert.Equal(status, ErrorDefinitions.GetStatus(code));

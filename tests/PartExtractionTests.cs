@@ -5,6 +5,7 @@ namespace RFATranslator.Tests
     using System.Linq;
     using System.Xml.Linq;
     using Autodesk.Inventor.RFATranslator.Translate.Component;
+    using Autodesk.Inventor.RFATranslator.Translate.Exchange;
     using Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors;
     using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
     using global::RFATranslator.Example;
@@ -15,7 +16,7 @@ namespace RFATranslator.Tests
     /// <summary>The sample part, as built or with a second feature, through PartExtractor.Check and Extract.</summary>
     public class PartExtractionTests
     {
-        private readonly Inv.PartDocument _doc = SamplePart.Build(new Inv.InventorServer(), Path.GetTempPath());
+        private readonly Inv.PartDocument _doc = SamplePart.Build(GlobalCache.InventorServer = new Inv.InventorServer(), Path.GetTempPath());
 
         private Inv.ExtrudeFeature Extrusion1 => (Inv.ExtrudeFeature)_doc.ComponentDefinition.Features[1];
 

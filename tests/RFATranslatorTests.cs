@@ -3,7 +3,6 @@ namespace RFATranslator.Tests
     using System;
     using System.IO;
     using System.Linq;
-    using System.Runtime.CompilerServices;
     using System.Xml.Linq;
     using Autodesk.Inventor.RFATranslator.Translate.Component;
     using Autodesk.Inventor.RFATranslator.Translate.Exchange;
@@ -24,13 +23,11 @@ namespace RFATranslator.Tests
         {
             var server = new Inventor.InventorServer();
             _doc = SamplePart.Build(server, _dir);
-            TranslatorUtil.SetRCEPath(BrokerFolder());
+            TranslatorUtil.SetRCEPath(BrokerTests.BrokerFolder());
             _translator = new Translator(server);
         }
 
         public void Dispose() => Directory.Delete(_dir, true);
-
-        private static string BrokerFolder([CallerFilePath] string testFile = "") => Path.Combine(Path.GetDirectoryName(testFile), "..", "out", "broker");
 
         private string At(string name) => Path.Combine(_dir, name);
 

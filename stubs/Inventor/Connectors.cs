@@ -3,7 +3,6 @@ namespace Inventor
 {
     public class BIMConnectors : HostCollection<BIMConnector> { }
     public class BIMConnectorLinks : HostCollection<BIMConnectorLink> { }
-    public class BIMComponentProperties : HostCollection<BIMComponentProperty> { }
 
     public class BIMComponent
     {
@@ -18,7 +17,6 @@ namespace Inventor
         public string FamilyType { get; set; }
         public BIMComponentOrientationTypeEnum OrientationType { get; set; }
         public UserCoordinateSystem UserCoordinateSystemOrientation { get; set; }
-        public BIMComponentProperties Properties { get; set; } = new BIMComponentProperties();
     }
 
     public class BIMComponentProperty

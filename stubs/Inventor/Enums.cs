@@ -25,9 +25,9 @@ namespace Inventor
         public const PartFeatureExtentEnum kDistanceFromFaceExtent = PartFeatureExtentEnum.kDistanceFromFaceExtent;
     }
 
-    public enum SweepDefinitionEnum { kSweepDefinitionPath = 1, kSweepDefinitionGuideRail }
+    public enum SweepDefinitionEnum { kSweepDefinitionPath = 1 }
 
-    public enum SweepProfileOrientationEnum { kParallelToOriginalProfile = 1, kNormalToPath }
+    public enum SweepProfileOrientationEnum { kParallelToOriginalProfile = 1 }
 
     public enum WorkPlaneDefinitionEnum { kPlaneAndOffsetWorkPlane = 1, kFixedWorkPlane }
 
@@ -40,7 +40,7 @@ namespace Inventor
     public enum UnitsTypeEnum
     {
         kDefaultDisplayLengthUnits = 1, kDefaultDisplayAngleUnits, kCentimeterLengthUnits, kMillimeterLengthUnits, kMeterLengthUnits,
-        kInchLengthUnits, kFootLengthUnits, kRadianAngleUnits, kDegreeAngleUnits, kUnitlessUnits
+        kInchLengthUnits, kFootLengthUnits, kDegreeAngleUnits
     }
 
     public enum IOMechanismEnum { kFileBrowseIOMechanism = 1 }

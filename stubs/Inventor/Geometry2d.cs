@@ -11,8 +11,6 @@ namespace Inventor
         public double Y { get; set; }
         internal double[] Data => new[] { this.X, this.Y };
         internal static Point2d Of(double[] d) => new Point2d(d[0], d[1]);
-        public void GetPointData(ref double[] coords) => coords = this.Data;
-        public void PutPointData(ref double[] coords) { this.X = coords[0]; this.Y = coords[1]; }
         public Point2d Copy() => new Point2d(this.X, this.Y);
         public Vector2d VectorTo(Point2d point) => new Vector2d(point.X - this.X, point.Y - this.Y);
         public double DistanceTo(Point2d point) => this.VectorTo(point).Length;
@@ -25,8 +23,6 @@ namespace Inventor
         public double X { get; set; }
         public double Y { get; set; }
         public double Length => Math.Sqrt(this.X * this.X + this.Y * this.Y);
-        public void GetVectorData(ref double[] coords) => coords = new[] { this.X, this.Y };
-        public double DotProduct(Vector2d vector) => this.X * vector.X + this.Y * vector.Y;
     }
 
     // Parameter runs from 0 at the start point to 1 at the end point.
@@ -84,7 +80,6 @@ namespace Inventor
         public Point2d MinPoint { get; set; }
         public Point2d MaxPoint { get; set; }
         public void GetBoxData(ref double[] minPoint, ref double[] maxPoint) { minPoint = this.MinPoint.Data; maxPoint = this.MaxPoint.Data; }
-        public void PutBoxData(ref double[] minPoint, ref double[] maxPoint) { this.MinPoint = Point2d.Of(minPoint); this.MaxPoint = Point2d.Of(maxPoint); }
 
         public void Extend(Point2d point)
         {

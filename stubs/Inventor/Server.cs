@@ -45,8 +45,7 @@ namespace Inventor
     {
         public string ClientId { get; set; }
         public string DisplayName { get; set; }
-        public bool Activated { get; private set; }
-        public void Activate() => this.Activated = true;
+        public void Activate() { }
     }
 
     // A plain translator: SaveCopyAs writes a text file naming the document and the options it got.

@@ -83,10 +83,8 @@ namespace Inventor
         public Circle Geometry3d => new Circle(this.Parent.SketchToModelSpace(this.Geometry.Center), this.Parent.Axis(0, 0, 1), this.Geometry.Radius);
     }
 
-    // Parent is the 3D sketch that holds the entity.
     public class SketchEntity3D
     {
-        public object Parent { get; set; }
         public ObjectTypeEnum Type { get; set; }
     }
 

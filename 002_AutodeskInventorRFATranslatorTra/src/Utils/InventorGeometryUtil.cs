@@ -17,7 +17,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
         /// </summary>
         private const int SampleCount = 32;
 
-        private TransientGeometry _transientGeometry = new TransientGeometry();
+        private TransientGeometry _transientGeometry => GlobalCache.InventorServer.TransientGeometry;
 
         public bool IsPointObject(object invObject) => invObject is Point || invObject is SketchPoint;
 

@@ -15,8 +15,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             /// <summary>
             /// The Begin and End entries only mark ranges, and GetStatus tests strictly between
             /// them, so the markers themselves are never classified as errors. A new error code
-            /// must sit between ErrorBegin and ErrorEnd (or ExchangeErrorBegin and ExchangeErrorEnd),
-            /// or it falls into another status.
+            /// must sit between ErrorBegin and ErrorEnd, or it falls into another status.
             /// </summary>
             ErrorBegin = 2,
             ErrorUnknown = 3,
