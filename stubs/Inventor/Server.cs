@@ -45,6 +45,7 @@ namespace Inventor
     {
         public string ClientId { get; set; }
         public string DisplayName { get; set; }
+        // The stand-in translators are ready as made: activating loads nothing.
         public void Activate() { }
     }
 
