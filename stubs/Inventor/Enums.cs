@@ -4,7 +4,7 @@ namespace Inventor
     public enum ObjectTypeEnum
     {
         kExtrudeFeatureObject = 1, kRevolveFeatureObject, kSweepFeatureObject, kLoftFeatureObject, kMirrorFeatureObject,
-        kPatternFeatureObject, kCircularPatternFeatureObject, kRectangularPatternFeatureObject,
+        kCircularPatternFeatureObject, kRectangularPatternFeatureObject,
         kSketchLineObject, kSketchArcObject, kSketchCircleObject, kSketchLine3dObject, kSketchArc3dObject, kSketchCircle3dObject
     }
 

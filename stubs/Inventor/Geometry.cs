@@ -58,6 +58,14 @@ namespace Inventor
         public Matrix() => this.m[0] = this.m[5] = this.m[10] = this.m[15] = 1;
         public void GetMatrixData(ref double[] data) => data = (double[])this.m.Clone();
 
+        // The axes and origin, in model space, of the frame this matrix maps into model space.
+        public void SetCoordinateSystem(Point origin, Vector xAxis, Vector yAxis, Vector zAxis)
+        {
+            double[][] columns = { xAxis.Data, yAxis.Data, zAxis.Data, origin.Data };
+            for (int c = 0; c < 4; c++)
+                for (int r = 0; r < 3; r++) this.m[r * 4 + c] = columns[c][r];
+        }
+
         public void GetCoordinateSystem(out Point origin, out Vector xAxis, out Vector yAxis, out Vector zAxis)
         {
             origin = Point.Of(this.Column(3));

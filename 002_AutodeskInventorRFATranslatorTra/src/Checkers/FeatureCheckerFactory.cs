@@ -73,7 +73,8 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
 
                 // Mirror features are also handled by PatternChecker.
                 case ObjectTypeEnum.kMirrorFeatureObject:
-                case ObjectTypeEnum.kPatternFeatureObject:
+                case ObjectTypeEnum.kRectangularPatternFeatureObject:
+                case ObjectTypeEnum.kCircularPatternFeatureObject:
                     featureChecker.UnsupportedChecker = new UnsupportedFeatureChecker(true);
                     featureChecker.GeneralChecker = new GeneralFeatureChecker();
                     featureChecker.DetailedChecker = new PatternChecker(GetCheckerUtil(), _inventorGeometryUtil);

@@ -52,9 +52,13 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
                     errorCodeCollection.Add(ErrorCode.ExtrusionThroughAllError);
                 }
 
-                // A non-SketchLine axis makes the cast yield null, and the next line then throws
-                // NullReferenceException, which the COMException handler does not catch.
+                // Only a sketch line can be extracted as the axis; an edge or a work axis is invalid.
                 var invAxisLine = invRevolve.AxisEntity as global::Inventor.SketchLine;
+                if (invAxisLine == null)
+                {
+                    errorCodeCollection.Add(ErrorCode.RevolveAxisInvalidError);
+                    return errorCodeCollection;
+                }
                 var revitAxisLine = _lineExtractor.Extract(invAxisLine.Geometry3d);
 
                 bool isExtantDirectionCorrect = true;

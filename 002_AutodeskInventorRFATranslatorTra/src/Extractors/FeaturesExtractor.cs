@@ -55,19 +55,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                         continue;
 
                     var errors = CheckFeature(invPartFeature);
-                    IFeatureExtractor featureExtractor = null;
-                    if (IsSupported(errors))
-                    {
-                        try
-                        {
-                            featureExtractor = _featureExtractorFactory.GetFeatureExtractor(invPartFeature.Type, _revitFamilyTemplateType);
-                        }
-                        catch (NotImplementedException e)
-                        {
-                            errors[ErrorCode.UnsupportedFeatureTypeError] = e.Message;
-                        }
-                    }
-
+                    IFeatureExtractor featureExtractor = GetFeatureExtractor(invPartFeature, errors);
                     StartFeatureLog(invPartFeature, errors, null != featureExtractor);
                     try
                     {
@@ -115,7 +103,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                         continue;
 
                     var errors = CheckFeature(invPartFeature);
-                    StartFeatureLog(invPartFeature, errors, IsSupported(errors));
+                    StartFeatureLog(invPartFeature, errors, null != GetFeatureExtractor(invPartFeature, errors));
                     _logWriter.EndLog();
                 }
             }
@@ -151,6 +139,25 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 }
             }
             return errors;
+        }
+
+        /// <summary>
+        /// The extractor for a feature that passed its checks, or null; a type with no extractor
+        /// gets the unsupported error with the factory's message, in the check as in extraction.
+        /// </summary>
+        private IFeatureExtractor GetFeatureExtractor(global::Inventor.PartFeature invPartFeature, Dictionary<ErrorCode, string> errors)
+        {
+            if (!IsSupported(errors))
+                return null;
+            try
+            {
+                return _featureExtractorFactory.GetFeatureExtractor(invPartFeature.Type, _revitFamilyTemplateType);
+            }
+            catch (NotImplementedException e)
+            {
+                errors[ErrorCode.UnsupportedFeatureTypeError] = e.Message;
+                return null;
+            }
         }
 
         /// <summary>

@@ -24,6 +24,18 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
         }
 
         /// <summary>
+        /// A direction is visited as a unit vector, so that an orientation turns it and a unit
+        /// conversion leaves its length; the result is written back.
+        /// </summary>
+        private static void VisitDirection(IVisitor visitor, Vector direction)
+        {
+            UnitVector unitVector = new UnitVector();
+            unitVector.SetValue(direction);
+            visitor.Visit(unitVector);
+            (direction.X, direction.Y, direction.Z) = (unitVector.X, unitVector.Y, unitVector.Z);
+        }
+
+        /// <summary>
         /// The shape and location every kind of connector has. A size parameter id is InvalidId
         /// when the shape has no such size.
         /// </summary>
@@ -57,7 +69,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             {
                 if (this.WidthDirection != null)
                 {
-                    visitor.Visit(this.WidthDirection);
+                    BIMConnector.VisitDirection(visitor, this.WidthDirection);
                 }
                 base.Accept(visitor);
             }
@@ -108,7 +120,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             {
                 if (this.WidthDirection != null)
                 {
-                    visitor.Visit(this.WidthDirection);
+                    BIMConnector.VisitDirection(visitor, this.WidthDirection);
                 }
                 base.Accept(visitor);
             }
@@ -182,7 +194,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
 
             public virtual void Accept(IVisitor visitor)
             {
-                visitor.Visit(this.Direction);
+                BIMConnector.VisitDirection(visitor, this.Direction);
             }
         }
 
