@@ -59,14 +59,5 @@ namespace RFATranslator.Tests
             Assert.Contains(cadFile, Assert.Single(warnings));
             Assert.DoesNotContain(File.ReadAllLines(output), l => l.StartsWith("Geometry"));
         }
-
-        [Fact]
-        public void MissingBrokerFailsInitAndAnswersWhy()
-        {
-            var output = Path.Combine(_dir, "part.rfa");
-            Assert.Throws<FileNotFoundException>(() => Create(_dir, output, Path.Combine(_dir, "part.dwg"), new List<string>()));
-            Assert.StartsWith("The broker cannot run", BimFileGenerator.CreateRfaFile(output, Path.Combine(_dir, "part.dwg"), Path.Combine(_dir, "settings.xml"), true, new List<string>()));
-            Assert.False(File.Exists(output));
-        }
     }
 }

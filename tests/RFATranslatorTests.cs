@@ -1,11 +1,13 @@
 namespace RFATranslator.Tests
 {
     using System;
+    using System.Collections.Generic;
     using System.IO;
     using System.Linq;
     using System.Xml.Linq;
     using Autodesk.Inventor.RFATranslator.Translate.Component;
     using Autodesk.Inventor.RFATranslator.Translate.Exchange;
+    using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
     using global::RFATranslator.Example;
     using Xunit;
     using Inv = Inventor;
@@ -190,6 +192,51 @@ namespace RFATranslator.Tests
             // The model's x axis is the system's -y axis, its y axis the system's x axis.
             Assert.Equal(new[] { (0.0, 0.0, 1.0), (0.0, -1.0, 0.0), (1.0, 0.0, 0.0) }, new[] { definitions[0].Location.Direction, definitions[1].Location.Direction,
                 ((BIMConnector.BIMDuctConnectorDefinition)definitions[1]).WidthDirection }.Select(v => Rounded(v.X, v.Y, v.Z)));
+        }
+    
+        [Theory]
+        [InlineData("geometry", "Argument is invalid: substituteGeometry")]
+        [InlineData("server", "Argument is invalid: invDocument")]
+        [InlineData("document", "Argument is null: invDocument")]
+        public void AnExportGivesTheHostTheExtractorsOwnArgumentError(string wrong, string message)
+        {
+            if (wrong == "server")
+                _doc.Parent = null;
+            var e = Assert.Throws<DerivedSubstituteDataExtractorException>(() =>
+                _translator.ExportIFC(wrong == "document" ? null : _doc, wrong == "geometry" ? "a string" : null, At("part.ifc"), true, 1, out _));
+            Assert.Equal(message, e.Message);
+        }
+
+        [Fact]
+        public void AFolderWithoutTheBrokerGivesAnAnswerThatNamesItAndStillTheReports()
+        {
+            TranslatorUtil.SetRCEPath(_dir);
+            Assert.Contains(Path.Combine(_dir, "ATFRevitBroker.exe"), _translator.ExportStaticRFA(_doc, null, At("part.rfa"), false, 1, out string report));
+            Assert.NotNull(XDocument.Parse(report).Root.Element("DerivedSubstituteData"));
+            Assert.True(File.Exists(At("part.rfa.log.html")));
+            Assert.False(File.Exists(At("part.rfa")));
+        }
+
+        [Fact]
+        public void AControllerThatSaysAbortStopsTheExportBeforeTheBroker()
+        {
+            var progress = new Progress();
+            _translator.SetProgressController(progress);
+            _translator.AddProgressObserver(progress);
+            Assert.Contains("aborted", _translator.ExportStaticRFA(_doc, null, At("part.rfa"), false, 1, out _));
+            Assert.False(File.Exists(At("part.rfa")));
+            Assert.Equal(new[] { "begin 2", "task 5", "asked", "task end True", "end True" }, progress.Events);
+        }
+
+        /// <summary>A controller that always says abort, and an observer; both record what they are told.</summary>
+        private class Progress : IRFAProgressController, IRFAProgressObserver
+        {
+            public List<string> Events { get; } = new List<string>();
+            public bool AbortAll() { Events.Add("asked"); return true; }
+            public void OnBegin(int totalStepCount) => Events.Add("begin " + totalStepCount);
+            public void OnEnd(bool abort) => Events.Add("end " + abort);
+            public void OnTaskBegin(int taskId) => Events.Add("task " + taskId);
+            public void OnTaskEnd(bool abort) => Events.Add("task end " + abort);
         }
     }
 }

@@ -100,7 +100,8 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange
         }
 
         /// <summary>
-        /// Extracts the derived-substitute data and hands it to the broker; returns the broker's answer.
+        /// Extracts the derived-substitute data and, unless the progress controller then says abort, hands it to the broker;
+        /// returns the broker's answer.
         /// </summary>
         private string Export(ProgressHandler progressHandler, LogContext logContext, Document document, object substituteGeometry, string filePath,
             bool isSatSupported, int nRCEVer, out string reportData, Func<DerivedSubstituteData, bool, List<string>, string> createWithBroker)
@@ -112,7 +113,12 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange
             try
             {
                 DerivedSubstituteData data = new DerivedSubstituteDataExtractor(logWriter).Extract(document, substituteGeometry, isSatSupported, nRCEVer);
+                progressHandler.UpdateAbortStatus();
                 progressHandler.OnExtractingEnd();
+                if (progressHandler.Aborted)
+                {
+                    return "The export was aborted.";
+                }
                 progressHandler.OnCreatingBegin();
                 UnitsTypeEnum lengthUnits = document.UnitsOfMeasure.LengthUnits;
                 bool isMetric = lengthUnits != UnitsTypeEnum.kInchLengthUnits && lengthUnits != UnitsTypeEnum.kFootLengthUnits;
@@ -136,11 +142,17 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange
 
         /// <summary>
         /// Ends the route's progress and returns its report data, also written as a debugging report beside the target file.
+        /// An extractor that refuses its arguments throws before its log starts: then there is no report, and the host gets
+        /// the extractor's exception.
         /// </summary>
         private static string End(ProgressHandler progressHandler, ExtractorLogWriter logWriter, LogContext logContext, Document document,
             string targetPath, DateTime start, List<string> warnings)
         {
             progressHandler.OnEnd();
+            if (!logWriter.IsStarted)
+            {
+                return null;
+            }
             logContext.ExtractFromDocument(GlobalCache.InventorServer, document, targetPath, DateTime.Now - start);
             string reportData = logWriter.ExportLogData(logContext, warnings);
             new DebuggingReportWriter { ReportFilePath = targetPath + ".log.html" }.WriteReport(reportData, ReportType.TranslateReport);

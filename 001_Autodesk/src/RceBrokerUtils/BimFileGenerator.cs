@@ -21,7 +21,7 @@ namespace RceBrokerUtils
         private static int _locale;
 
         /// <summary>
-        /// Remembers the broker for the next CreateRfaFile calls; throws when the broker is not there.
+        /// Remembers the broker for the next CreateRfaFile calls, which answer when it cannot run.
         /// </summary>
         public static void EnsureInitRce(string broker, string host, string rcePath, int locale)
         {
@@ -29,8 +29,6 @@ namespace RceBrokerUtils
             _host = host;
             _rcePath = rcePath;
             _locale = locale;
-            if (!File.Exists(broker))
-                throw new FileNotFoundException("The broker is not there: " + broker, broker);
         }
 
         /// <summary>

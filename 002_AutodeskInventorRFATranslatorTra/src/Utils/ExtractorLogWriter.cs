@@ -598,6 +598,11 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
             }
         }
 
+        /// <summary>
+        /// False until the first StartLog: a log that never started has nothing to export.
+        /// </summary>
+        public bool IsStarted => null != this._root;
+
         public bool HasErrorOrWarning()
         {
             // Requires at least one StartLog, since the root is used without a null check.
