@@ -116,7 +116,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
         /// <summary>
         /// Runs the unsupported, general and detailed checkers in turn, stopping after the first
         /// one that finds anything (later ones are null for an unsupported type). A checker that
-        /// throws is recorded as an unexpected check error with its message.
+        /// throws its ExtractorException is recorded as an unexpected check error with its message.
         /// </summary>
         private Dictionary<ErrorCode, string> CheckFeature(global::Inventor.PartFeature invPartFeature)
         {
