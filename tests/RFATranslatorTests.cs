@@ -2,6 +2,7 @@ namespace RFATranslator.Tests
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Linq;
     using System.Xml.Linq;
@@ -60,6 +61,17 @@ namespace RFATranslator.Tests
             var description = Def.BIMComponent.ComponentDescription;
             description.OrientationType = Inv.BIMComponentOrientationTypeEnum.kBIMComponentUserCoordinateSystem;
             description.UserCoordinateSystemOrientation = new Inv.UserCoordinateSystem { Name = "UCS1", Transformation = Turned(Math.PI / 2, new Inv.Point(10, 0, 0)) };
+        }
+
+        /// <summary>Adds a connector of this definition on the block's top face, at the pipe's origin and, unless it has one, in its direction.</summary>
+        private void AddConnector(string name, Inv.BIMConnectorDefinition definition)
+        {
+            var pipe = Def.BIMComponent.Connectors[1].Definition;
+            definition.Geometry.Add(Block.EndFaces[1]);
+            definition.Origin = pipe.Origin;
+            definition.Direction ??= pipe.Direction;
+            definition.Parent = new Inv.BIMConnector { Name = name, Definition = definition };
+            Def.BIMComponent.Connectors.Add(definition.Parent);
         }
 
         /// <summary>The messages that a route's report gives the node of the named feature.</summary>
@@ -177,23 +189,68 @@ namespace RFATranslator.Tests
         {
             OrientByUserCoordinateSystem();
             var pipe = (Inv.BIMPipeConnectorDefinition)Def.BIMComponent.Connectors[1].Definition;
-            var duct = new Inv.BIMDuctConnectorDefinition
+            AddConnector("Duct Connector 1", new Inv.BIMDuctConnectorDefinition
             {
-                Shape = Inv.BIMConnectorShapeEnum.kRectangularConnectorShape, Geometry = { Block.EndFaces[1] }, Origin = pipe.Origin,
+                Shape = Inv.BIMConnectorShapeEnum.kRectangularConnectorShape,
                 Direction = new Inv.UnitVector(1, 0, 0), WidthDirection = new Inv.UnitVector(0, 1, 0), Width = pipe.Diameter, Height = pipe.Diameter,
                 FlowConfiguration = Inv.BIMDuctFlowConfigurationEnum.kFlowRate, FlowDirection = Inv.BIMFlowDirectionEnum.kInFlow,
                 LossMethod = Inv.BIMDuctLossMethodEnum.kFixed, SystemType = Inv.BIMDuctSystemTypeEnum.kSupplyAir
-            };
-            var connector = new Inv.BIMConnector { Name = "Duct Connector 1", Definition = duct };
-            duct.Parent = connector;
-            Def.BIMComponent.Connectors.Add(connector);
+            });
             Part part = _translator.ExtractNativeRFA(_doc, Template, 1, At("part.rfa"), out _);
             var definitions = part.Connectors.Select(c => c.Definition).ToArray();
             // The model's x axis is the system's -y axis, its y axis the system's x axis.
             Assert.Equal(new[] { (0.0, 0.0, 1.0), (0.0, -1.0, 0.0), (1.0, 0.0, 0.0) }, new[] { definitions[0].Location.Direction, definitions[1].Location.Direction,
                 ((BIMConnector.BIMDuctConnectorDefinition)definitions[1]).WidthDirection }.Select(v => Rounded(v.X, v.Y, v.Z)));
         }
-    
+
+        [Fact]
+        public void ConnectorFlowLoadAndLossValuesKeepTheirDecimalPointUnderADecimalCommaCulture()
+        {
+            var pipe = (Inv.BIMPipeConnectorDefinition)Def.BIMComponent.Connectors[1].Definition;
+            pipe.LossMethod = Inv.BIMPipeLossMethodEnum.kPressureDrop;
+            pipe.LossValue = 2.5;
+            AddConnector("Duct Connector 1", new Inv.BIMDuctConnectorDefinition
+            {
+                Shape = Inv.BIMConnectorShapeEnum.kRoundConnectorShape, Diameter = pipe.Diameter, FlowConfiguration = Inv.BIMDuctFlowConfigurationEnum.kFlowRate, FlowValue = 1.5,
+                FlowDirection = Inv.BIMFlowDirectionEnum.kInFlow, LossMethod = Inv.BIMDuctLossMethodEnum.kFixed, LossValue = 3.5, SystemType = Inv.BIMDuctSystemTypeEnum.kSupplyAir
+            });
+            AddConnector("Power 1", new Inv.BIMElectricalConnectorDefinition
+            {
+                Shape = Inv.BIMConnectorShapeEnum.kRoundConnectorShape, SystemType = Inv.BIMElectricalSystemTypeEnum.kNominalLoad,
+                PowerFactorState = Inv.BIMElectricalPowerFactorStateEnum.kLagging, Voltage = 230.5, ApparentLoad = 10.25
+            });
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Part part;
+            try
+            {
+                part = _translator.ExtractNativeRFA(_doc, Template, 1, At("part.rfa"), out _);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            var definitions = part.Connectors.Select(c => c.Definition).ToArray();
+            var (p, d, e) = ((BIMConnector.BIMPipeConnectorDefinition)definitions[0], (BIMConnector.BIMDuctConnectorDefinition)definitions[1], (BIMConnector.BIMElectricalConnectorDefinition)definitions[2]);
+            Assert.Equal(new[] { "0.5 L/s", "2.5 Pa", "1.5 L/s", "3.5 Pa", "230.5 V", "10.25 W" },
+                new[] { p.FlowValueExpression, p.PressureDropExpression, d.FlowValueExpression, d.PressureDropExpression, e.VoltageExpression, e.ApparentLoadExpression });
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void AConnectorOnAFaceKeepsTheEdgeSelectedWithItInEitherOrder(bool faceFirst)
+        {
+            // The top face's third edge runs along y = 6 cm; its first, taken when no edge is selected, along y = 0.
+            Inv.Face top = Block.EndFaces[1];
+            Inv.Edge edge = top.EdgeLoops[1].Edges[3];
+            Def.BIMComponent.Connectors[1].Definition.Geometry = faceFirst ? new Inv.ObjectCollection { top, edge } : new Inv.ObjectCollection { edge, top };
+            Part part = _translator.ExtractNativeRFA(_doc, Template, 1, At("part.rfa"), out _);
+            var line = (Line)((BIMConnector.ReferencedConnectorLocation)part.Connectors.Single().Definition.Location).EdgeOnLoopLocation;
+            Assert.Equal(Feet(6), line.StartPoint.Y, 9);
+            Assert.Equal(Feet(6), line.EndPoint.Y, 9);
+        }
+
         [Theory]
         [InlineData("geometry", "Argument is invalid: substituteGeometry")]
         [InlineData("server", "Argument is invalid: invDocument")]

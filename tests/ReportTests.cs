@@ -11,6 +11,9 @@ namespace RFATranslator.Tests
     [Collection("SupportFolder")]
     public class ReportTests
     {
+        /// <summary>The code's message from the map, then the reporter's own text.</summary>
+        private const string Message = "Error:   Sorry, '{0}' type of taper angle option is not supported in {2}. Please try to use setting types of '{1},{3}' if available. (Taper angle of Extrusion7)";
+
         public ReportTests() => GlobalCache.InventorServer = new Inventor.InventorServer();
 
         /// <summary>A part's log with one unsupported extrusion, as a route reports it.</summary>
@@ -37,7 +40,7 @@ namespace RFATranslator.Tests
             Assert.Contains("<title>" + title + "</title>", html);
             Assert.Contains("/parts/bolt.ipt", html);
             Assert.Contains("UnsupportedFeature</b> Name: Extrusion7 Status: Error Type: 1", html);
-            Assert.Contains("<li class=\"Error\">Error: Taper angle of Extrusion7</li><li class=\"Tip\">", html);
+            Assert.Contains("<li class=\"Error\">" + Message + "</li><li class=\"Tip\">", html);
         }
 
         [Fact]
@@ -59,7 +62,7 @@ namespace RFATranslator.Tests
                     .WriteReport(LogData(null), ReportType.FeatureCheckReport);
                 string html = File.ReadAllText(path);
                 Assert.Contains("<title>Feature Check Report</title>", html);
-                Assert.Contains("Error: Taper angle of Extrusion7", html);
+                Assert.Contains(Message, html);
             }
             finally
             {

@@ -48,7 +48,7 @@
       <xsl:if test="Messages/Message|*[Messages]">
         <ul>
           <xsl:for-each select="Messages/Message">
-            <li class="{@Type}"><xsl:value-of select="concat(@Type, ': ', DisplayText)"/></li>
+            <li class="{@Type}"><xsl:value-of select="concat(@Type, ': ', DisplayText)"/><xsl:if test="DebugComments != DisplayText"><xsl:value-of select="concat(' (', DebugComments, ')')"/></xsl:if></li>
           </xsl:for-each>
           <xsl:apply-templates select="*[Messages]"/>
         </ul>

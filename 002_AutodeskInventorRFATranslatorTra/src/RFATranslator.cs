@@ -128,7 +128,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange
             }
             finally
             {
-                reportData = End(progressHandler, logWriter, logContext, document, filePath, start, warnings.Count > 0 ? warnings : null);
+                reportData = End(progressHandler, logWriter, logContext, document, filePath, start, warnings);
             }
         }
 

@@ -57,7 +57,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange
     {
       var brokerExe = Path.Combine(rcePath, "ATFRevitBroker.exe");
 
-      var process = new Process
+      using var process = new Process
       {
         StartInfo = new ProcessStartInfo
         {
@@ -75,6 +75,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange
       // Reads the whole help output. ReadToEnd returns only after the broker closes its output
       // stream.
       var output = process.StandardOutput.ReadToEnd();
+      process.WaitForExit();
       return output;
     }
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
 
@@ -65,7 +66,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             parameter.IsFormulaExpression = true;
             // A factor of -1 gives "-Name"; any other gives for example "2.5 ul * Name", where ul
             // marks the factor as unitless.
-            parameter.Expression = (factor.IsAlmostEqualTo(-1) ? "-" : factor.ToString() + " ul * ") + sourceParameter.Name;
+            parameter.Expression = (factor.IsAlmostEqualTo(-1) ? "-" : factor.ToString(CultureInfo.InvariantCulture) + " ul * ") + sourceParameter.Name;
             // The numerical value is kept in step with the formula, for example factor 2 and
             // source 3 gives 6.
             parameter.NumericalValue = factor * sourceParameter.NumericalValue;
@@ -100,7 +101,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             parameter.IsFormulaExpression = false;
             // The expression carries the value with the database unit symbol, so it is a constant,
             // not a formula.
-            parameter.Expression = valueInDBUnits.ToString() + " " + _paramUtils.InvSymbolForInvDatabaseUnits(eUnitsType);
+            parameter.Expression = valueInDBUnits.ToString(CultureInfo.InvariantCulture) + " " + _paramUtils.InvSymbolForInvDatabaseUnits(eUnitsType);
             parameter.NumericalValue = valueInDBUnits;
             parameter.Units = eUnitsType;
             parameter.NeedExportToRevit = true;

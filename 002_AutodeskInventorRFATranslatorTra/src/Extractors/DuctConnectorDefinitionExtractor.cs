@@ -95,9 +95,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     //double type in db inches or string
                     if (ductConnectDef.FlowConfiguration == BIMDuctFlowConfiguration.FlowRate)
                     {
-                        // The number is interpolated with the current culture, so a decimal comma
-                        // can reach the expression converter.
-                        string invFlowRateString = $"{invDuctConnectorDefinition.FlowValue} l/s";
+                        // The number is written with a decimal point whatever the current culture,
+                        // as the expression converter reads it.
+                        string invFlowRateString = System.FormattableString.Invariant($"{invDuctConnectorDefinition.FlowValue} l/s");
                         ductConnectDef.FlowValueExpression = _parameterUtils.InvExpressionToRevit(invFlowRateString);
                     }
                     else if (ductConnectDef.FlowConfiguration == BIMDuctFlowConfiguration.FlowFactor)
@@ -113,7 +113,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     }
                     else if (ductConnectDef.LossMethod == BIMDuctLossMethodType.Fixed)
                     {
-                        string invPressureDropString = $"{invDuctConnectorDefinition.LossValue} Pa";
+                        string invPressureDropString = System.FormattableString.Invariant($"{invDuctConnectorDefinition.LossValue} Pa");
                         ductConnectDef.PressureDropExpression = _parameterUtils.InvExpressionToRevit(invPressureDropString);
                     }
 

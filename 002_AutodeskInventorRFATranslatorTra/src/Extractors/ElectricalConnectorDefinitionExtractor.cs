@@ -76,22 +76,22 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
 
                         // The unit is appended so the converter receives a value with units, for
                         // example "230 V".
-                        string invVoltageString = $"{invElecConnectorDefinition.Voltage} V";
+                        string invVoltageString = System.FormattableString.Invariant($"{invElecConnectorDefinition.Voltage} V");
                         elecConnectDef.VoltageExpression = _parameterUtils.InvExpressionToRevit(invVoltageString);
                         // A single apparent load applies to the nominal load type; the per-phase
                         // type stores three separate phase loads instead.
                         if (hasNominalLoad)
                         {
-                            string invApparentLoadString = $"{invElecConnectorDefinition.ApparentLoad} W";
+                            string invApparentLoadString = System.FormattableString.Invariant($"{invElecConnectorDefinition.ApparentLoad} W");
                             elecConnectDef.ApparentLoadExpression = _parameterUtils.InvExpressionToRevit(invApparentLoadString);
                         }
                         else
                         {
-                            string invValueLoadPhase1String = $"{invElecConnectorDefinition.ApparentLoadPhase1} W";
+                            string invValueLoadPhase1String = System.FormattableString.Invariant($"{invElecConnectorDefinition.ApparentLoadPhase1} W");
                             elecConnectDef.ApparentLoadPhase1Expression = _parameterUtils.InvExpressionToRevit(invValueLoadPhase1String);
-                            string invValueLoadPhase2String = $"{invElecConnectorDefinition.ApparentLoadPhase2} W";
+                            string invValueLoadPhase2String = System.FormattableString.Invariant($"{invElecConnectorDefinition.ApparentLoadPhase2} W");
                             elecConnectDef.ApparentLoadPhase2Expression = _parameterUtils.InvExpressionToRevit(invValueLoadPhase2String);
-                            string invValueLoadPhase3String = $"{invElecConnectorDefinition.ApparentLoadPhase3} W";
+                            string invValueLoadPhase3String = System.FormattableString.Invariant($"{invElecConnectorDefinition.ApparentLoadPhase3} W");
                             elecConnectDef.ApparentLoadPhase3Expression = _parameterUtils.InvExpressionToRevit(invValueLoadPhase3String);
                         }
 

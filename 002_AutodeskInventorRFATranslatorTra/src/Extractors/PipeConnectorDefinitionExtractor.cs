@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using Autodesk.Inventor.RFATranslator.Translate.Component;
 using Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils;
@@ -76,9 +77,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     {
                         case BIMConnector.BIMPipeFlowConfiguration.Constant:
                             {
-                                // The text goes through string.Format, so the decimal separator
-                                // follows the current culture before the expression is converted.
-                                string stringExpression = string.Format("{0} l/s", invPipeConnectorDefinition.FlowValue);
+                                // The number is written with a decimal point whatever the current
+                                // culture, as the expression converter reads it.
+                                string stringExpression = string.Format(CultureInfo.InvariantCulture, "{0} l/s", invPipeConnectorDefinition.FlowValue);
                                 connectorDefinition.FlowValueExpression = _parameterUtils.InvExpressionToRevit(stringExpression);
                             }
                             break;
@@ -97,7 +98,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     }
                     else if (connectorDefinition.LossMethod == BIMConnector.BIMPipeLossMethodType.PressureDrop)
                     {
-                        string stringExpression = string.Format("{0} Pa", invPipeConnectorDefinition.LossValue);
+                        string stringExpression = string.Format(CultureInfo.InvariantCulture, "{0} Pa", invPipeConnectorDefinition.LossValue);
                         connectorDefinition.PressureDropExpression = _parameterUtils.InvExpressionToRevit(stringExpression);
                     }
 

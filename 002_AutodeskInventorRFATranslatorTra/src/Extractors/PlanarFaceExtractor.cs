@@ -70,8 +70,8 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             }
 
             // A face already registered is returned without reading its plane or feature again,
-            // but its current outer loop is still appended as another generation, so each repeated
-            // call adds one loop.
+            // but its current outer loop is offered as another generation, which the face keeps
+            // only when it differs from the last one (a later feature changed the face).
             Component.PlanarFace planeFace = this._inventorObjectManager.FindElementByInventorObject<Component.PlanarFace>(invFace);
             if (planeFace != null)
             {

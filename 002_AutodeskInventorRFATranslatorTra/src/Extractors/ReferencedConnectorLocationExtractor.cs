@@ -97,8 +97,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
         }
 
         /// <summary>
-        /// Scans the selection in order. A face ends the scan at once; an edge is kept only when
-        /// exactly one of its faces is planar, or when it lies on a planar face already collected.
+        /// Scans the selection in order. The first face is kept, with an edge of it selected before or
+        /// after it; an edge is kept only when exactly one of its faces is planar, or when it lies on
+        /// a planar face already collected.
         /// </summary>
         private void GetConnectorLocation(ObjectCollection invConnectorLocationObjects, out global::Inventor.Face invPlanarFace, out Edge invEdgeOnPlanarFace)
         {
@@ -109,11 +110,17 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             foreach (object invObject in invConnectorLocationObjects)
             {
                 global::Inventor.Face face = invObject as global::Inventor.Face;
-                if (null != face)
+                if (null != face && null == invPlanarFace)
                 {
                     // A face is taken as it stands, without a check that its surface is planar.
                     invPlanarFace = face;
-                    break;
+                    // An edge held back as ambiguous before it stays when it lies on this face.
+                    if (null != invEdgeOnPlanarFace && IsEdgeOnPlanarFace(invEdgeOnPlanarFace, face))
+                        break;
+                    // Edges selected after it are matched against this face alone.
+                    invEdgeOnPlanarFace = null;
+                    planarFaceCandidateList = new List<global::Inventor.Face> { face };
+                    continue;
                 }
 
                 Edge edge = invObject as Edge;
@@ -136,9 +143,12 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                             break;
 
                         // With two planar faces the edge alone is ambiguous, so the candidates
-                        // stay and a later edge may settle which one is meant.
+                        // stay, with the edge, and a later face or edge may settle which one is meant.
                         if (planarFaceCandidateList.Count != 1)
+                        {
+                            invEdgeOnPlanarFace = edge;
                             continue;
+                        }
 
                         invPlanarFace = planarFaceCandidateList.First();
                         invEdgeOnPlanarFace = edge;

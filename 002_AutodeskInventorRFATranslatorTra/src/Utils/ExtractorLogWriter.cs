@@ -666,7 +666,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
                 }
 
                 // Warnings from shared parameters
-                if (null != warnings)
+                if (null != warnings && warnings.Count > 0)
                 {
                     int countWarnings = 0;
                     foreach (string warningMsg in warnings)
@@ -725,8 +725,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
                 // The message type is the status derived from the error code, not the node status.
                 writer.WriteAttributeString("Type", ErrorDefinitions.GetStatus(errorCode).ToString());
 
+                // The code's message where the map has one; any other code shows its reporter's text.
                 writer.WriteStartElement("DisplayText");
-                writer.WriteCData(item.AdditionalInformation);
+                writer.WriteCData(this._mapErrorCodeToMessage.ContainsKey(errorCode) ? this.TranslateErrorCodeToMessage(errorCode) : item.AdditionalInformation);
                 writer.WriteEndElement(); // </DisplayText>
 
 
