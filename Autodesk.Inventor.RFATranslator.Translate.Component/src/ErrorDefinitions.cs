@@ -302,11 +302,11 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
         /// </summary>
         public static ErrorDefinitions.Status GetStatus(ErrorDefinitions.ErrorCode errorCode)
         {
-            if ((((int) ErrorDefinitions.ErrorCode.ErrorBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.ErrorEnd)))
+            if ((ErrorDefinitions.ErrorCode.ErrorBegin < errorCode) && (errorCode < ErrorDefinitions.ErrorCode.ErrorEnd))
             {
                 return ErrorDefinitions.Status.Error;
             }
-            if ((((int) ErrorDefinitions.ErrorCode.WarningBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.WarningEnd)))
+            if ((ErrorDefinitions.ErrorCode.WarningBegin < errorCode) && (errorCode < ErrorDefinitions.ErrorCode.WarningEnd))
             {
                 return ErrorDefinitions.Status.Warning;
             }
@@ -316,19 +316,19 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             {
                 return ErrorDefinitions.Status.Ok;
             }
-            if ((((int) ErrorDefinitions.ErrorCode.InformationBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.InformationEnd)))
+            if ((ErrorDefinitions.ErrorCode.InformationBegin < errorCode) && (errorCode < ErrorDefinitions.ErrorCode.InformationEnd))
             {
                 return ErrorDefinitions.Status.Information;
             }
-            if ((((int) ErrorDefinitions.ErrorCode.FatalBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.FatalEnd)))
+            if ((ErrorDefinitions.ErrorCode.FatalBegin < errorCode) && (errorCode < ErrorDefinitions.ErrorCode.FatalEnd))
             {
                 return ErrorDefinitions.Status.Fatal;
             }
-            if ((((int) ErrorDefinitions.ErrorCode.ExchangeErrorBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.ExchangeErrorEnd)))
+            if ((ErrorDefinitions.ErrorCode.ExchangeErrorBegin < errorCode) && (errorCode < ErrorDefinitions.ErrorCode.ExchangeErrorEnd))
             {
                 return ErrorDefinitions.Status.Error;
             }
-            if ((((int) ErrorDefinitions.ErrorCode.ExchangeWarningBegin) < ((int) errorCode)) && (((int) errorCode) < ((int) ErrorDefinitions.ErrorCode.ExchangeWarningEnd)))
+            if ((ErrorDefinitions.ErrorCode.ExchangeWarningBegin < errorCode) && (errorCode < ErrorDefinitions.ErrorCode.ExchangeWarningEnd))
             {
                 return ErrorDefinitions.Status.Warning;
             }

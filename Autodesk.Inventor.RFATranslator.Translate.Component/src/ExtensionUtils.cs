@@ -12,7 +12,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
 
         public static bool IsAlmostEqualTo(this double lhs, double rhs)
         {
-            return (Math.Abs((double) (lhs - rhs)) < tolerance);
+            return (Math.Abs(lhs - rhs) < tolerance);
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
         /// The backing list is created once and exposed without a setter, so callers add ids to it
         /// instead of replacing it.
         /// </summary>
-        private System.Collections.Generic.ICollection<uint> _solideBodyIds = new List<uint>();
+        private System.Collections.Generic.ICollection<uint> _solidBodyIds = new List<uint>();
         private ElementManager _elementManager;
 
         public Feature(ElementManager elementManager)
@@ -22,7 +22,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
             this._elementManager;
 
         public System.Collections.Generic.ICollection<uint> SolidBodyIds =>
-            this._solideBodyIds;
+            this._solidBodyIds;
 
         public Feature.OperationType Operation { get; set; }
 

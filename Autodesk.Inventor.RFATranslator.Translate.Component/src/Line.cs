@@ -36,8 +36,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
         {
             Point startPoint = l1.StartPoint;
             Point endPoint = l1.EndPoint;
-            Point point3 = l2.StartPoint;
-            if (!startPoint.VectorTo(endPoint).CrossProduct(point3.VectorTo(l2.EndPoint)).IsZeroVector())
+            if (!startPoint.VectorTo(endPoint).CrossProduct(l2.StartPoint.VectorTo(l2.EndPoint)).IsZeroVector())
             {
                 return false;
             }

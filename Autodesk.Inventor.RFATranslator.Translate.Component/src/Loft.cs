@@ -19,20 +19,20 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Component
 
         public override void Accept(IVisitor visitor)
         {
-            foreach (object obj in this.Sections)
+            foreach (object section in this.Sections)
             {
-                if (obj is ProfileAndSketch)
+                if (section is ProfileAndSketch)
                 {
                     // Profiles must not be null, or the foreach throws.
-                    foreach (Profile profile in (obj as ProfileAndSketch).Profiles)
+                    foreach (Profile profile in (section as ProfileAndSketch).Profiles)
                     {
                         profile.Accept(visitor);
                     }
                     continue;
                 }
-                if (obj is EdgeLoop)
+                if (section is EdgeLoop)
                 {
-                    (obj as EdgeLoop).Accept(visitor);
+                    (section as EdgeLoop).Accept(visitor);
                 }
             }
         }
