@@ -50,14 +50,12 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             
             try
             {
-                Compo.Circle circle = new Compo.Circle()
+                return new Compo.Circle()
                 {
                     Center = this._pointExtractor.Extract(arrayCenterPoint),
                     Normal = this._vectorExtractor.Extract(arrayNormalVector),
                     Radius = radius
                 };
-
-                return circle;
             }
             catch (InvUtils.PointExtractorException ex)
             {

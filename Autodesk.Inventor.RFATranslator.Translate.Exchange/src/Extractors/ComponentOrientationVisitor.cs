@@ -75,8 +75,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             // A conjugation: the matrix is expressed in the transformed frame. For a pure
             // translation T by (5,0,0) applied to the identity matrix, the result is T·I·T⁻¹,
             // which is the identity again.
-            Matrix materixAfterTrans = _transformMatrix * matrix * _transformMatrix.Inverse();
-            matrix.MakeEqualTo(materixAfterTrans);
+            matrix.MakeEqualTo(_transformMatrix * matrix * _transformMatrix.Inverse());
         }
 
         /// <summary>

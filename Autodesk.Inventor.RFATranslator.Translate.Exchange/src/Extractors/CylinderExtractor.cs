@@ -37,14 +37,12 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 Point basePoint = _pointExtractor.Extract( invBaseArray );
                 Vector axis = _vectorExtractor.Extract( invAxisArray );
 
-                Component.Cylinder cylinder = new Component.Cylinder
+                return new Component.Cylinder
                 {
                     Axis = axis,
                     Origin = basePoint,
                     Radius = invRadius
                 };
-
-                return cylinder;
             }
             catch ( PointExtractorException ex )
             {

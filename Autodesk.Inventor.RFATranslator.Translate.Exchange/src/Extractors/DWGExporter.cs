@@ -128,15 +128,13 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             else if (dwgSettingCurrentVersion == "2007") dwgExpVersion = (int)DwgVersionEnum.kAutoCAD2007Version;
             else if (dwgSettingCurrentVersion == "2004") dwgExpVersion = (int)DwgVersionEnum.kAutoCAD2004Version;
 
-            DWGExportSettings settings = new DWGExportSettings()
+            return new DWGExportSettings()
             {
                 DWGVersion = dwgExpVersion,
                 Solid = exportSolid,
                 Surface = exportSurfaces,
                 Sketch = exportSketch
             };
-
-            return settings;
         }
     }
 }

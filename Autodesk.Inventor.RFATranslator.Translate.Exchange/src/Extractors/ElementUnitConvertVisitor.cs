@@ -46,9 +46,8 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             if(parameter.Units != Parameter.UnitsType.ViewScale &&
               parameter.Units != Parameter.UnitsType.ViewScaleInverse)
             {
-                var convertedValue =
+                parameter.NumericalValue =
                     _paramUtils.InvDatabaseUnitsToRevitStandardUnits(parameter.NumericalValue, parameter.Units);
-                parameter.NumericalValue = convertedValue;
             }
             // The expression is rewritten whether or not the numeric value was converted, so
             // view-scale formulas are still translated.

@@ -4,11 +4,10 @@ using Inventor;
 namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
 {
     /// <summary>
-    /// Converts an Inventor circle; the new modifier hides any Extract inherited from
-    /// ICurveExtractor.
+    /// Converts an Inventor circle into the component circle.
     /// </summary>
     internal interface ICircleExtractor : ICurveExtractor
     {
-        new Component.Circle Extract(global::Inventor.Circle invCircle);
+        Component.Circle Extract(global::Inventor.Circle invCircle);
     }
 }

@@ -63,12 +63,10 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
         /// </summary>
         private static SATExportSettings LoadSATExportSettings(InventorServer invServer)
         {
-            SATExportSettings settings = new SATExportSettings()
+            return new SATExportSettings()
             {
                 ExportSketches = false                
             };
-
-            return settings;
         }
     }
 }
