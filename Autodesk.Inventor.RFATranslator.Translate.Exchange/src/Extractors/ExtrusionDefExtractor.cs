@@ -178,11 +178,11 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 InvDistanceExtent invDistExtent = invExtrudeDef.Extent as InvDistanceExtent;
 
                 extrudeDef.Direction = _featureItemExtractor.ExtractExtentDirection(invDistExtent.Direction);
-                Parameter invParam = _inventorObjectManager.FindElementByInventorObject<Parameter>(invDistExtent.Distance);
+                Parameter distanceParam = _inventorObjectManager.FindElementByInventorObject<Parameter>(invDistExtent.Distance);
                 // The driving distance parameter is flagged so that it is exported along with the
                 // extrusion.
-                invParam.NeedExportToRevit = true;
-                extrudeDef.ParamId = invParam.Id;
+                distanceParam.NeedExportToRevit = true;
+                extrudeDef.ParamId = distanceParam.Id;
 
                 // A symmetric extent is centred on the sketch plane. For example, a distance of 10
                 // gives a start of -5 and an end of 5. Otherwise the start stays at the sketch
@@ -190,13 +190,13 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 // becomes -10).
                 if (FeatureExtentDirection.Symmetric == extrudeDef.Direction)
                 {
-                    extrudeDef.StartOffset = -0.5 * invParam.NumericalValue;
-                    extrudeDef.EndOffset = 0.5 * invParam.NumericalValue;
+                    extrudeDef.StartOffset = -0.5 * distanceParam.NumericalValue;
+                    extrudeDef.EndOffset = 0.5 * distanceParam.NumericalValue;
                 }
                 else
                 {
                     extrudeDef.StartOffset = 0;
-                    extrudeDef.EndOffset = (FeatureExtentDirection.Negative == extrudeDef.Direction) ? -invParam.NumericalValue : invParam.NumericalValue;
+                    extrudeDef.EndOffset = (FeatureExtentDirection.Negative == extrudeDef.Direction) ? -distanceParam.NumericalValue : distanceParam.NumericalValue;
                 }
 
                 return extrudeDef;
@@ -228,14 +228,14 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 ExtrusionAsymmetricDistanceDef extrudeDef = new ExtrusionAsymmetricDistanceDef(_partElementFactory.GetPart().ElementManager);
                 InvDistanceExtent invDistExtent1 = invExtrudeDef.Extent as InvDistanceExtent;
                 InvDistanceExtent invDistExtent2 = invExtrudeDef.ExtentTwo as InvDistanceExtent;
-                Parameter invParam1 = _inventorObjectManager.FindElementByInventorObject<Parameter>(invDistExtent1.Distance);
-                Parameter invParam2 = _inventorObjectManager.FindElementByInventorObject<Parameter>(invDistExtent2.Distance);
+                Parameter distanceParam1 = _inventorObjectManager.FindElementByInventorObject<Parameter>(invDistExtent1.Distance);
+                Parameter distanceParam2 = _inventorObjectManager.FindElementByInventorObject<Parameter>(invDistExtent2.Distance);
 
-                invParam1.NeedExportToRevit = true;
-                invParam2.NeedExportToRevit = true;
+                distanceParam1.NeedExportToRevit = true;
+                distanceParam2.NeedExportToRevit = true;
 
-                extrudeDef.Param1Id = invParam1.Id;
-                extrudeDef.Param2Id = invParam2.Id;
+                extrudeDef.Param1Id = distanceParam1.Id;
+                extrudeDef.Param2Id = distanceParam2.Id;
                 extrudeDef.Direction = _featureItemExtractor.ExtractExtentDirection(invDistExtent1.Direction);
 
                 // The first extent's direction decides which side is negative. With param1 = 10
@@ -243,13 +243,13 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 // direction gives start 4 and end -10.
                 if (FeatureExtentDirection.Negative == extrudeDef.Direction)
                 {
-                    extrudeDef.StartOffset = invParam2.NumericalValue;
-                    extrudeDef.EndOffset = -invParam1.NumericalValue;
+                    extrudeDef.StartOffset = distanceParam2.NumericalValue;
+                    extrudeDef.EndOffset = -distanceParam1.NumericalValue;
                 }
                 else
                 {
-                    extrudeDef.StartOffset = -invParam2.NumericalValue;
-                    extrudeDef.EndOffset = invParam1.NumericalValue;
+                    extrudeDef.StartOffset = -distanceParam2.NumericalValue;
+                    extrudeDef.EndOffset = distanceParam1.NumericalValue;
                 }
 
                 return extrudeDef;
@@ -355,7 +355,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
 
                 extrudeDef.Direction = _featureItemExtractor.ExtractExtentDirection(invThroughAllExtent.Direction);
 
-                Plane planeCurt = _planeExtractor.Extract(invSketchPlane);
+                Plane sketchPlane = _planeExtractor.Extract(invSketchPlane);
 
                 double minLength = double.MinValue;
                 double maxLength = double.MaxValue;
@@ -370,7 +370,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     double tempMaxLength = double.MaxValue;
 
                     _inventorGeometryUtil.GetExtrusionThroughAllRange(invSurfaceBody,
-                                                                     planeCurt,
+                                                                     sketchPlane,
                                                                      extrudeDef.Direction,
                                                                      1.5,
                                                                      ref tempMinLength,

@@ -25,21 +25,21 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
 
         public Component.Feature Extract(global::Inventor.PartFeature invPartFeature)
         {
-            global::Inventor.ObjectCollection invatorParents = null; 
-            global::Inventor.FeaturePatternElements invatorElements = null; 
+            global::Inventor.ObjectCollection invParentFeatures = null; 
+            global::Inventor.FeaturePatternElements invPatternElements = null; 
             global::Inventor.RectangularPatternFeature rectangularPatternFeature = invPartFeature as global::Inventor.RectangularPatternFeature;
             global::Inventor.CircularPatternFeature circularPatternFeature = invPartFeature as global::Inventor.CircularPatternFeature;
             
             if(null != rectangularPatternFeature)
             {
-                invatorParents = rectangularPatternFeature.ParentFeatures;
-                invatorElements = rectangularPatternFeature.PatternElements;
+                invParentFeatures = rectangularPatternFeature.ParentFeatures;
+                invPatternElements = rectangularPatternFeature.PatternElements;
                 _logWriter.StartLog("RectangularPattern", rectangularPatternFeature);
             }
             else if(null != circularPatternFeature)
             {
-                invatorParents = circularPatternFeature.ParentFeatures;
-                invatorElements = circularPatternFeature.PatternElements;
+                invParentFeatures = circularPatternFeature.ParentFeatures;
+                invPatternElements = circularPatternFeature.PatternElements;
                 _logWriter.StartLog("CircularPattern", circularPatternFeature);
             }
             else
@@ -61,7 +61,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     pattern.Operation = Component.Feature.OperationType.Add;
 
                     //Store parent feature ids
-                    foreach(dynamic invParent in invatorParents)
+                    foreach(dynamic invParent in invParentFeatures)
                     {
                         global::Inventor.PartFeature partFeature = invParent as global::Inventor.PartFeature;
                         // Suppressed parents and items that are not PartFeature are skipped. Each
@@ -76,7 +76,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     }
 
                     //Store transformation matrices
-                    foreach(global::Inventor.FeaturePatternElement invPatternElement in invatorElements)
+                    foreach(global::Inventor.FeaturePatternElement invPatternElement in invPatternElements)
                     {
                         var element = new Component.Pattern.PatternOccurrence();
                         element.Transform = _matrixExtractor.Extract(invPatternElement.Transform);

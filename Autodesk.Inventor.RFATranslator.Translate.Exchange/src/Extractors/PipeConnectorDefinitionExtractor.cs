@@ -65,10 +65,10 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     {
                         // The diameter parameter name comes from the parent's name. For example, a
                         // parent named "Inlet" gives "Inlet_Diameter".
-                        string parameterIdString = invBIMConnectorDefinition.Parent.Name;
+                        string connectorDefName = invBIMConnectorDefinition.Parent.Name;
                         var diameterParameter = ConnectorDefinitionExtractorUtils.
                             ExtractConnectorSizeParameter(invPipeConnectorDefinition.Diameter,
-                            _inventorObjectManager, _auxiliaryParameterExtractor, parameterIdString + "_Diameter");
+                            _inventorObjectManager, _auxiliaryParameterExtractor, connectorDefName + "_Diameter");
                         connectorDefinition.DiameterParameterId = diameterParameter.Id;
                     }
 

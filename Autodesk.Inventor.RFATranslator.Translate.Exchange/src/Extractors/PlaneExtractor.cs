@@ -21,12 +21,12 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
         }
         public Component.Plane Extract(global::Inventor.Plane invPlane)
         {
-            double[] points = new double[3];
+            double[] rootPoint = new double[3];
             double[] unitVector = new double[3];
             try
             {
                 // Fills a root point on the plane and a unit normal, three values each.
-                invPlane.GetPlaneData(ref points, ref unitVector);
+                invPlane.GetPlaneData(ref rootPoint, ref unitVector);
             }
             catch (System.Runtime.InteropServices.COMException comErr)
             {
@@ -36,7 +36,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             {
                 // Point and vector failures are rewrapped separately so the message names which
                 // part failed.
-                return CreatePlane(_pointExtractor.Extract(points), _vectorExtractor.Extract(unitVector));
+                return CreatePlane(_pointExtractor.Extract(rootPoint), _vectorExtractor.Extract(unitVector));
             }
             catch (PointExtractorException extractPointError)
             {

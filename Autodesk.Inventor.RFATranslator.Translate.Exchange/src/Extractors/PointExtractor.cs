@@ -6,17 +6,17 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
     {
         public Component.Point Extract(global::Inventor.Point point)
         {
-            double[] _pointData = new double[3];
+            double[] pointData = new double[3];
         
             try
             {
-            point.GetPointData(ref _pointData);
+            point.GetPointData(ref pointData);
             }
             catch (System.Runtime.InteropServices.COMException comErr)
             {
             throw new PointExtractorException("InventorAPI:GetPointData", comErr);
             }
-            return Extract(_pointData);
+            return Extract(pointData);
         }
 
         public Component.Point Extract(double[] pointData)

@@ -89,9 +89,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     throw new ProfileArcExtractorException("extract point failed", ptEr, Component.ErrorDefinitions.ErrorCode.PROFILE_ARC_ERROR);
                 }
             }
-            catch (ProfileArcExtractorException daeiErr)
+            catch (ProfileArcExtractorException err)
             {
-                _logWriter.ReportError(daeiErr.ErrorCode, daeiErr.Message);
+                _logWriter.ReportError(err.ErrorCode, err.Message);
                 throw;
             }
             finally

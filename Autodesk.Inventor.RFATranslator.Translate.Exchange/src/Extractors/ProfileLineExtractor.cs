@@ -56,9 +56,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     throw new ProfileLineExtractorException("extract point failed", ptEr, Component.ErrorDefinitions.ErrorCode.PROFILE_LINE_ERROR);
                 }
             }
-            catch (ProfileLineExtractorException daeiErr)
+            catch (ProfileLineExtractorException err)
             {
-                _logWriter.ReportError(daeiErr.ErrorCode, daeiErr.Message);
+                _logWriter.ReportError(err.ErrorCode, err.Message);
                 throw;
             }
             finally

@@ -94,14 +94,14 @@ internal class ReferencePlaneExtractor : IReferencePlaneExtractor
 			{
 				throw new ReferencePlaneExtractorException("Inventor API error.", innerException, ErrorDefinitions.ErrorCode.UnexpectedDataError);
 			}
-			catch (PlaneExtractorException innerException2)
+			catch (PlaneExtractorException innerException)
 			{
-				throw new ReferencePlaneExtractorException("Failed to extract plane geometry.", innerException2, ErrorDefinitions.ErrorCode.UnexpectedDataError);
+				throw new ReferencePlaneExtractorException("Failed to extract plane geometry.", innerException, ErrorDefinitions.ErrorCode.UnexpectedDataError);
 			}
 		}
-		catch (ReferencePlaneExtractorException ex2)
+		catch (ReferencePlaneExtractorException ex)
 		{
-			_logWriter.ReportError(ex2.ErrorCode, ex2.Message);
+			_logWriter.ReportError(ex.ErrorCode, ex.Message);
 			throw;
 		}
 		finally
@@ -138,9 +138,9 @@ internal class ReferencePlaneExtractor : IReferencePlaneExtractor
 			alignedRefPlaneId = referencePlane.Id;
 			return referencePlane;
 		}
-		catch (ReferencePlaneExtractorException ex2)
+		catch (ReferencePlaneExtractorException ex)
 		{
-			_logWriter.ReportError(ex2.ErrorCode, ex2.Message);
+			_logWriter.ReportError(ex.ErrorCode, ex.Message);
 			throw;
 		}
 		finally
@@ -234,9 +234,9 @@ internal class ReferencePlaneExtractor : IReferencePlaneExtractor
 				DrivenParameterId = drivenParameterId
 			};
 		}
-		catch (ReferencePlaneExtractorException ex3)
+		catch (ReferencePlaneExtractorException ex)
 		{
-			_logWriter.ReportError(ErrorDefinitions.ErrorCode.MissingDependenceError, ex3.Message);
+			_logWriter.ReportError(ErrorDefinitions.ErrorCode.MissingDependenceError, ex.Message);
 			return new ReferencePlane.OrphanDefinition();
 		}
 	}
@@ -248,25 +248,25 @@ internal class ReferencePlaneExtractor : IReferencePlaneExtractor
 	/// </summary>
 	public virtual bool IsNormalPerpendicularWithAxis(Vector normal)
 	{
-		Vector vector = new Vector
+		Vector xAxis = new Vector
 		{
 			X = 1.0,
 			Y = 0.0,
 			Z = 0.0
 		};
-		Vector vector2 = new Vector
+		Vector yAxis = new Vector
 		{
 			X = 0.0,
 			Y = 1.0,
 			Z = 0.0
 		};
-		Vector vector3 = new Vector
+		Vector zAxis = new Vector
 		{
 			X = 0.0,
 			Y = 0.0,
 			Z = 1.0
 		};
-		if (normal.DotProduct(vector).IsZero() || normal.DotProduct(vector2).IsZero() || normal.DotProduct(vector3).IsZero())
+		if (normal.DotProduct(xAxis).IsZero() || normal.DotProduct(yAxis).IsZero() || normal.DotProduct(zAxis).IsZero())
 		{
 			return true;
 		}

@@ -63,14 +63,14 @@ internal class RevolutionAngleDefExtractor : IRevolutionDefExtractor
 		try
 		{
 			global::Inventor.Profile profile = _invRevolution.Profile;
-			global::Inventor.PlanarSketch obj = profile.Parent as global::Inventor.PlanarSketch;
-			Vector normal = _planeExtractor.Extract(obj.PlanarEntityGeometry).Normal;
+			global::Inventor.PlanarSketch invSketch = profile.Parent as global::Inventor.PlanarSketch;
+			Vector normal = _planeExtractor.Extract(invSketch.PlanarEntityGeometry).Normal;
 			global::Inventor.SketchLine invAxis = _invRevolution.AxisEntity as global::Inventor.SketchLine;
 			Line axis = _lineExtractor.Extract(invAxis.Geometry3d);
 			global::Inventor.Point profileCentroidPoint = _invGeometryUtil.GetProfileCentroidPoint(profile);
 			Component.Point resultRotateOrigin = _pointExtractor.Extract(profileCentroidPoint);
 			Vector resultCrossVector;
-			bool flag = GeometryUtil.IsRotationDirectionIdenticalToSketchPlaneNormal(axis, resultRotateOrigin, normal, out resultCrossVector);
+			bool isIdentical = GeometryUtil.IsRotationDirectionIdenticalToSketchPlaneNormal(axis, resultRotateOrigin, normal, out resultCrossVector);
 			// If the sketch faces -Z after orientation, the same geometric sense reads as the
 			// opposite rotation, hence the flip.
 			if (_partElementFactory.GetPart().TransformByOrientation(normal).IsEqualTo(new Vector
@@ -80,21 +80,21 @@ internal class RevolutionAngleDefExtractor : IRevolutionDefExtractor
 				Z = -1.0
 			}))
 			{
-				flag = !flag;
+				isIdentical = !isIdentical;
 			}
-			return flag;
+			return isIdentical;
 		}
 		catch (PlaneExtractorException innerException)
 		{
 			throw new RevolutionDefExtractorException("Failed to extract profile sketch plane.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 		}
-		catch (LineExtractorException innerException2)
+		catch (LineExtractorException innerException)
 		{
-			throw new RevolutionDefExtractorException("Failed to extract axis line.", innerException2, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
+			throw new RevolutionDefExtractorException("Failed to extract axis line.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 		}
-		catch (PointExtractorException innerException3)
+		catch (PointExtractorException innerException)
 		{
-			throw new RevolutionDefExtractorException("Failed to extract profile centroid point.", innerException3, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
+			throw new RevolutionDefExtractorException("Failed to extract profile centroid point.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 		}
 	}
 
@@ -106,11 +106,11 @@ internal class RevolutionAngleDefExtractor : IRevolutionDefExtractor
 			try
 			{
 				RevolutionAngleDef revolutionAngleDef = new RevolutionAngleDef();
-				global::Inventor.AngleExtent obj = _invRevolution.Extent as global::Inventor.AngleExtent;
-				revolutionAngleDef.Direction = _featureItemExtractor.ExtractExtentDirection(obj.Direction);
+				global::Inventor.AngleExtent invAngleExtent = _invRevolution.Extent as global::Inventor.AngleExtent;
+				revolutionAngleDef.Direction = _featureItemExtractor.ExtractExtentDirection(invAngleExtent.Direction);
 				// The angle parameter must already have been extracted by an earlier step. A
 				// missing one is treated as an extraction failure rather than being created here.
-				Component.Parameter parameter = _inventorObjectManager.FindElementByInventorObject<Component.Parameter>(obj.Angle);
+				Component.Parameter parameter = _inventorObjectManager.FindElementByInventorObject<Component.Parameter>(invAngleExtent.Angle);
 				if (parameter == null)
 				{
 					throw new RevolutionDefExtractorException("Parameters should have been extracted!", ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
@@ -134,14 +134,14 @@ internal class RevolutionAngleDefExtractor : IRevolutionDefExtractor
 			{
 				throw new RevolutionDefExtractorException("Inventor API failed to read revolve feature data.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 			}
-			catch (FeatureItemExtractorException innerException2)
+			catch (FeatureItemExtractorException innerException)
 			{
-				throw new RevolutionDefExtractorException("Failed to extract revolve feature extent direction.", innerException2, innerException2.ErrorCode);
+				throw new RevolutionDefExtractorException("Failed to extract revolve feature extent direction.", innerException, innerException.ErrorCode);
 			}
 		}
-		catch (RevolutionDefExtractorException ex3)
+		catch (RevolutionDefExtractorException ex)
 		{
-			_logWriter.ReportError(ex3.ErrorCode, ex3.Message);
+			_logWriter.ReportError(ex.ErrorCode, ex.Message);
 			throw;
 		}
 		finally

@@ -57,14 +57,14 @@ internal class RevolutionAsymmetricAngleDefExtractor : IRevolutionDefExtractor
 		try
 		{
 			global::Inventor.Profile profile = _invRevolution.Profile;
-			global::Inventor.PlanarSketch obj = profile.Parent as global::Inventor.PlanarSketch;
-			Vector normal = _planeExtractor.Extract(obj.PlanarEntityGeometry).Normal;
+			global::Inventor.PlanarSketch invSketch = profile.Parent as global::Inventor.PlanarSketch;
+			Vector normal = _planeExtractor.Extract(invSketch.PlanarEntityGeometry).Normal;
 			global::Inventor.SketchLine invAxis = _invRevolution.AxisEntity as global::Inventor.SketchLine;
 			Line axis = _lineExtractor.Extract(invAxis.Geometry3d);
 			global::Inventor.Point profileCentroidPoint = _invGeometryUtil.GetProfileCentroidPoint(profile);
 			Component.Point resultRotateOrigin = _pointExtractor.Extract(profileCentroidPoint);
 			Vector resultCrossVector;
-			bool flag = GeometryUtil.IsRotationDirectionIdenticalToSketchPlaneNormal(axis, resultRotateOrigin, normal, out resultCrossVector);
+			bool isIdentical = GeometryUtil.IsRotationDirectionIdenticalToSketchPlaneNormal(axis, resultRotateOrigin, normal, out resultCrossVector);
 			if (_partElementFactory.GetPart().TransformByOrientation(normal).IsEqualTo(new Vector
 			{
 				X = 0.0,
@@ -72,25 +72,25 @@ internal class RevolutionAsymmetricAngleDefExtractor : IRevolutionDefExtractor
 				Z = -1.0
 			}))
 			{
-				flag = !flag;
+				isIdentical = !isIdentical;
 			}
-			return flag;
+			return isIdentical;
 		}
 		catch (COMException innerException)
 		{
 			throw new RevolutionDefExtractorException("Inventor API failed to read revolve feature data.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 		}
-		catch (PlaneExtractorException innerException2)
+		catch (PlaneExtractorException innerException)
 		{
-			throw new RevolutionDefExtractorException("Failed to extract profile sketch plane.", innerException2, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
+			throw new RevolutionDefExtractorException("Failed to extract profile sketch plane.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 		}
-		catch (LineExtractorException innerException3)
+		catch (LineExtractorException innerException)
 		{
-			throw new RevolutionDefExtractorException("Failed to extract rotation axis line.", innerException3, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
+			throw new RevolutionDefExtractorException("Failed to extract rotation axis line.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 		}
-		catch (PointExtractorException innerException4)
+		catch (PointExtractorException innerException)
 		{
-			throw new RevolutionDefExtractorException("Failed to extract profile centroid point.", innerException4, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
+			throw new RevolutionDefExtractorException("Failed to extract profile centroid point.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 		}
 	}
 
@@ -103,43 +103,43 @@ internal class RevolutionAsymmetricAngleDefExtractor : IRevolutionDefExtractor
 			{
 				RevolutionAsymmetricAngleDef revolutionAsymmetricAngleDef = new RevolutionAsymmetricAngleDef();
 				global::Inventor.AngleExtent invStartAngleExtent = _invRevolution.Extent as global::Inventor.AngleExtent;
-				global::Inventor.AngleExtent obj = _invRevolution.ExtentTwo as global::Inventor.AngleExtent;
+				global::Inventor.AngleExtent invEndAngleExtent = _invRevolution.ExtentTwo as global::Inventor.AngleExtent;
 				// Both extents' angle parameters must already exist; if either is missing, the
 				// whole revolve fails.
-				Component.Parameter parameter = _inventorObjectManager.FindElementByInventorObject<Component.Parameter>(invStartAngleExtent.Angle);
-				Component.Parameter parameter2 = _inventorObjectManager.FindElementByInventorObject<Component.Parameter>(obj.Angle);
-				if (parameter == null || parameter2 == null)
+				Component.Parameter startParameter = _inventorObjectManager.FindElementByInventorObject<Component.Parameter>(invStartAngleExtent.Angle);
+				Component.Parameter endParameter = _inventorObjectManager.FindElementByInventorObject<Component.Parameter>(invEndAngleExtent.Angle);
+				if (startParameter == null || endParameter == null)
 				{
 					throw new RevolutionDefExtractorException("Parameters should have been extracted!", ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 				}
-				parameter.NeedExportToRevit = true;
-				parameter2.NeedExportToRevit = true;
+				startParameter.NeedExportToRevit = true;
+				endParameter.NeedExportToRevit = true;
 				// If the sense agrees with the sketch normal, the start side is negated; otherwise
 				// the end side is. Example: extents 30 and 45 become -30 and 45, or 30 and -45.
 				if (IsRotationDirectionIdenticalToSketchPlaneNormal())
 				{
-					parameter = _auxiliaryParameterExtractor.Extract(parameter, -1.0, "Revolution_StartAngle");
+					startParameter = _auxiliaryParameterExtractor.Extract(startParameter, -1.0, "Revolution_StartAngle");
 				}
 				else
 				{
-					parameter2 = _auxiliaryParameterExtractor.Extract(parameter2, -1.0, "Revolution_EndAngle");
+					endParameter = _auxiliaryParameterExtractor.Extract(endParameter, -1.0, "Revolution_EndAngle");
 				}
 				// Ids and values are read after the possible replacement, so they refer to the
-				// auxiliary parameter when one was created.
-				revolutionAsymmetricAngleDef.StartAngleParamId = parameter.Id;
-				revolutionAsymmetricAngleDef.StartAngle = parameter.NumericalValue;
-				revolutionAsymmetricAngleDef.EndAngleParamId = parameter2.Id;
-				revolutionAsymmetricAngleDef.EndAngle = parameter2.NumericalValue;
+				// auxiliary startParameter when one was created.
+				revolutionAsymmetricAngleDef.StartAngleParamId = startParameter.Id;
+				revolutionAsymmetricAngleDef.StartAngle = startParameter.NumericalValue;
+				revolutionAsymmetricAngleDef.EndAngleParamId = endParameter.Id;
+				revolutionAsymmetricAngleDef.EndAngle = endParameter.NumericalValue;
 				return revolutionAsymmetricAngleDef;
 			}
-			catch (COMException innerException2)
+			catch (COMException innerException)
 			{
-				throw new RevolutionDefExtractorException("Inventor API failed to read revolve feature data.", innerException2, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
+				throw new RevolutionDefExtractorException("Inventor API failed to read revolve feature data.", innerException, ErrorDefinitions.ErrorCode.ExtractRevolutionFailed);
 			}
 		}
-		catch (RevolutionDefExtractorException ex3)
+		catch (RevolutionDefExtractorException ex)
 		{
-			_logWriter.ReportError(ex3.ErrorCode, ex3.Message);
+			_logWriter.ReportError(ex.ErrorCode, ex.Message);
 			throw;
 		}
 		finally

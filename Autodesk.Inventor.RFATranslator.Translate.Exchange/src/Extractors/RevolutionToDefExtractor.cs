@@ -256,7 +256,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                         bRotationDirSameWithSketchPlaneNormal = !bRotationDirSameWithSketchPlaneNormal;
                     }
 
-                    double angle1, angle2;
+                    double startAngle, endAngle;
                     // The face-based calculation needs a real face to test points against.
                     // ExtendToFace treats the face as its unbounded plane, so it takes the
                     // plane-only path.
@@ -269,8 +269,8 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                                              invFace,
                                              axisLine,
                                              ptProfileCentroidPoint,
-                                             out angle1,
-                                             out angle2);
+                                             out startAngle,
+                                             out endAngle);
                     }
                     else
                     {
@@ -278,18 +278,18 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                                              rotationDir,
                                              toEntityPlane,
                                              axisLine.Direction,
-                                             out angle1,
-                                             out angle2);
+                                             out startAngle,
+                                             out endAngle);
                     }
 
                     // Both angles are negated together, so a flip keeps the sweep length and only
                     // mirrors its sense.
                     revolutionDef.StartAngle = bRotationDirSameWithSketchPlaneNormal
-                                                ? -angle1
-                                                : angle1;
+                                                ? -startAngle
+                                                : startAngle;
                     revolutionDef.EndAngle = bRotationDirSameWithSketchPlaneNormal
-                                                ? -angle2
-                                                : angle2;
+                                                ? -endAngle
+                                                : endAngle;
 
                     return revolutionDef;
                 }

@@ -128,7 +128,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
 		/// </summary>
 		private void ExtractOuterLoop(Face invFace, T.RevolvedFace revolvedFace)
 		{
-			var revolutionDefEdgeLoop = new T.EdgeLoop();
+			var outerEdgeLoop = new T.EdgeLoop();
 			
 			// Inner loops, such as holes, are skipped on purpose.
 			var outerEdgeLoops = invFace.EdgeLoops.OfType<EdgeLoop>().Where(n => n.IsOuterEdgeLoop );
@@ -137,13 +137,13 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
 					var geometryLoop =_edgeLoopExtractor.Extract(invEdgeLoop);
 					foreach(T.Geometry g in geometryLoop.Edges)
 					{																				
-						revolutionDefEdgeLoop.Edges.Add(g);						
+						outerEdgeLoop.Edges.Add(g);						
 					}								
 			}
-			if(revolutionDefEdgeLoop.Edges.Count()==0)
+			if(outerEdgeLoop.Edges.Count()==0)
 				throw new RevolvedFaceExtractorException("RevolvedFaceExtractor.ExtractOuterLoop");
 			
-			revolvedFace.AddOuterLoopGeneration(revolutionDefEdgeLoop);
+			revolvedFace.AddOuterLoopGeneration(outerEdgeLoop);
 			
 		}
 	}

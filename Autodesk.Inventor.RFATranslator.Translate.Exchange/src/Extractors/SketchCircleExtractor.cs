@@ -51,7 +51,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             _logWriter.StartLog("SketchCircle", invSketchCircle);
             // This stays InvalidId unless registration finishes, so the finally block closes the
             // log without an element id whenever extraction fails.
-            var parentId = Element.InvalidId;
+            var elementId = Element.InvalidId;
             try
             {
                 skCircle = _partElementFactory.CreateSketchCircle();
@@ -81,7 +81,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 sketch.ReferenceEntities.Add(skCircle);
                 _partElementFactory.RegisterElement(skCircle);
                 _inventorObjectManager.RegisterInventorObjectId(invSketchCircle, skCircle.Id);
-                parentId = skCircle.Id;
+                elementId = skCircle.Id;
 
                 return skCircle;
             }
@@ -94,7 +94,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             }
             finally
             {
-                _logWriter.EndLog(parentId);
+                _logWriter.EndLog(elementId);
             }
         }
     }

@@ -47,7 +47,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 return sketch;
 
             _logWriter.StartLog("Sketch", invSketch);
-            var parentId = Element.InvalidId;
+            var elementId = Element.InvalidId;
 
             try
             {
@@ -81,9 +81,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
 
                     _partElementFactory.RegisterElement(sketch);
                     _inventorObjectManager.RegisterInventorObjectId(invSketch, sketch.Id);
-                    // parentId is set only once registration succeeds, so EndLog gets InvalidId
+                    // elementId is set only once registration succeeds, so EndLog gets InvalidId
                     // for any sketch that failed.
-                    parentId = sketch.Id;
+                    elementId = sketch.Id;
                     return sketch;
                 }
                 catch (COMException e)
@@ -106,7 +106,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             }
             finally
             {
-                _logWriter.EndLog(parentId);
+                _logWriter.EndLog(elementId);
             }
         }
 
@@ -118,39 +118,39 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
         {
             try
             {
-                object plannar = null;
+                object planarEntity = null;
 
                 // When the sketch references another PlanarSketch, that sketch's planar entity is
-                // used; a referenced entity of any other type leaves plannar null.
+                // used; a referenced entity of any other type leaves planarEntity null.
                 object referencedEntity = invSketch.ReferencedEntity;
                 if (null != referencedEntity)
                 {
                     var parentSketch = referencedEntity as PlanarSketch;
                     if (null != parentSketch)
                     {
-                        // Get plannar from PlanarSketch
-                        plannar = parentSketch.PlanarEntity;
+                        // Get planarEntity from PlanarSketch
+                        planarEntity = parentSketch.PlanarEntity;
                     }
                 }
                 else
                 {
-                    // Get plannar from PlanarSketch
-                    plannar = invSketch.PlanarEntity;
+                    // Get planarEntity from PlanarSketch
+                    planarEntity = invSketch.PlanarEntity;
                 }
 
-                if (null == plannar)
+                if (null == planarEntity)
                     throw new SketchPlaneExtractorException("Failed to retrieve sketch planar entity.",
                         null, ErrorCode.Fail);
 
                 // standard sketch plane
-                var face = plannar as global::Inventor.Face;
+                var face = planarEntity as global::Inventor.Face;
                 if (null != face)
                 {
                     return _planarFaceExtractor.Extract(face);
                 }
 
                 // user defined sketch plane
-                var workPlane = plannar as global::Inventor.WorkPlane;
+                var workPlane = planarEntity as global::Inventor.WorkPlane;
                 if (null != workPlane)
                 {
                     return _referencePlaneExtractor.Extract(workPlane);

@@ -49,7 +49,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 return skLine;
 
             _logWriter.StartLog("SketchLine3D", invSketchLine3D);
-            var parentId = Element.InvalidId;
+            var elementId = Element.InvalidId;
             try
             {
                 skLine = _partElementFactory.CreateSketchLine();
@@ -78,9 +78,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 sketch.SketchEntity3D = skLine;
                 _partElementFactory.RegisterElement(skLine);
                 _inventorObjectManager.RegisterInventorObjectId(invSketchLine3D, skLine.Id);
-                // parentId changes only on success, so a failed extraction ends the log with
+                // elementId changes only on success, so a failed extraction ends the log with
                 // InvalidId.
-                parentId = skLine.Id;
+                elementId = skLine.Id;
                 return skLine;
             }
             catch (SketchLineExtractorException e)
@@ -91,7 +91,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             }
             finally
             {
-                _logWriter.EndLog(parentId);
+                _logWriter.EndLog(elementId);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 return skLine;
 
             _logWriter.StartLog("SketchLine", invSketchLine);
-            var parentId = Element.InvalidId;
+            var elementId = Element.InvalidId;
             try
             {
                 skLine = _partElementFactory.CreateSketchLine();
@@ -75,7 +75,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 sketch.ReferenceEntities.Add(skLine);
                 _partElementFactory.RegisterElement(skLine);
                 _inventorObjectManager.RegisterInventorObjectId(invSketchLine, skLine.Id);
-                parentId = skLine.Id;
+                elementId = skLine.Id;
                 return skLine;
 
             }
@@ -87,7 +87,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             }
             finally
             {
-                _logWriter.EndLog(parentId);
+                _logWriter.EndLog(elementId);
             }
         }
     }

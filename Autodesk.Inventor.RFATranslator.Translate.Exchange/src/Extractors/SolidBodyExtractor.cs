@@ -34,7 +34,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 return solidBody;
 
             _logWriter.StartLog("SolidBody", invSolidBody);
-            var parentId = Element.InvalidId;
+            var elementId = Element.InvalidId;
             try
             {
                 solidBody = _partElementFactory.CreateSolidBody();
@@ -42,9 +42,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                 solidBody.Visible = invSolidBody.Visible;
                 _partElementFactory.RegisterElement(solidBody);
                 _inventorObjectManager.RegisterInventorObjectId(invSolidBody, solidBody.Id);
-                // parentId is set only after registration, so a COM failure ends the log with
+                // elementId is set only after registration, so a COM failure ends the log with
                 // InvalidId.
-                parentId = solidBody.Id;
+                elementId = solidBody.Id;
 
                 return solidBody;
             }
@@ -58,7 +58,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
             }
             finally
             {
-                _logWriter.EndLog(parentId);
+                _logWriter.EndLog(elementId);
             }
         }
     }
