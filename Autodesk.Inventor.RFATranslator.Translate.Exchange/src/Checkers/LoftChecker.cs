@@ -18,8 +18,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
 
         public IEnumerable<ErrorCode> Check(PartFeature invPartFeature)
         {
-            var errorCodeCollection = new List<ErrorCode>();
-            return errorCodeCollection;
+            return new List<ErrorCode>();
         }
     }
 }

@@ -118,14 +118,14 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
             var invSketch = invProfile.Parent as Sketch;
 
             bool? isSketchAtRight = null;
-            double[] axisLineMinPoint = new double[2];
-            double[] axisLineMaxPoint = new double[2];
-            invAxisLine.Geometry.GetLineSegmentData(ref axisLineMinPoint, ref axisLineMaxPoint);
+            double[] axisLineStartPoint = new double[2];
+            double[] axisLineEndPoint = new double[2];
+            invAxisLine.Geometry.GetLineSegmentData(ref axisLineStartPoint, ref axisLineEndPoint);
 
-            double axisLineP1X = axisLineMinPoint[0];
-            double axisLineP2X = axisLineMaxPoint[0];
-            double axisLineP1Y = axisLineMinPoint[1];
-            double axisLineP2Y = axisLineMaxPoint[1];
+            double axisLineP1X = axisLineStartPoint[0];
+            double axisLineP2X = axisLineEndPoint[0];
+            double axisLineP1Y = axisLineStartPoint[1];
+            double axisLineP2Y = axisLineEndPoint[1];
 
             foreach (ProfilePath invProfilePath in invProfile)
             {

@@ -61,9 +61,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
                 }
 
                 // The sweep profile is assumed to come from a planar sketch.
-                var invProfile = invSweeptFeature.Profile.Parent as PlanarSketch;
+                var invPlanarSketch = invSweeptFeature.Profile.Parent as PlanarSketch;
                 // Check sketch plane and path
-                if (!CheckSketchPlaneWithPath(invProfile.PlanarEntityGeometry, invSweeptFeature.Path))
+                if (!CheckSketchPlaneWithPath(invPlanarSketch.PlanarEntityGeometry, invSweeptFeature.Path))
                 {
                     errorCodeCollection.Add(ErrorCode.SweepProfileNormalError);
                 }
@@ -111,9 +111,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
                 foreach (global::Inventor.PathEntity pathEntity in invPath)
                 {
                     double[] points;
-                    double[] coefficients;
+                    double[] tangents;
                     CurveEvaluator pathEntityEvaluator = _inventorGeometryUtil.GetCurveEvaluatorFromPathEntity(pathEntity);
-                    _inventorGeometryUtil.GetCurveInfoAtStartMidEndPoints(pathEntityEvaluator, out points, out coefficients);
+                    _inventorGeometryUtil.GetCurveInfoAtStartMidEndPoints(pathEntityEvaluator, out points, out tangents);
 
                     // Weaker check
                     // any useful curve normal meets sketch plane's normal
@@ -125,14 +125,14 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Checkers
                         int n = i * 3;
 
                         // Check normal
-                        var normal = new Component.Vector { X = coefficients[n], Y = coefficients[n + 1], Z = coefficients[n + 2] };
+                        var normal = new Component.Vector { X = tangents[n], Y = tangents[n + 1], Z = tangents[n + 2] };
                         if (plane.Normal.IsParallelTo(normal))
                         {
                             var curveType = pathEntity.CurveType;
                             // If there is any point's normal meets the sketch plane's normal, 
                             // we can say normal meet.
-                            if (((int)CurveTypeEnum.kLineSegmentCurve == ((int)curveType)) ||
-                                ((int)CurveTypeEnum.kLineCurve == ((int)curveType)))
+                            if ((CurveTypeEnum.kLineSegmentCurve == curveType) ||
+                                (CurveTypeEnum.kLineCurve == curveType))
                             {
                                 // sketch is meet with path line - any point on the curve have the same normal
                                 return true;
