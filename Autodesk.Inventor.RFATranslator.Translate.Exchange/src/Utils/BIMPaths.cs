@@ -81,9 +81,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
 
         private static string AddLanguageCodeToPath(string path, InventorServer inventorServer)
         {
-            int localId = inventorServer.Locale;
+            int localeId = inventorServer.Locale;
             string languageCode;
-            if (!LocaleIdToLanguageCode.TryGetValue(localId, out languageCode))
+            if (!LocaleIdToLanguageCode.TryGetValue(localeId, out languageCode))
             {
                 languageCode = "en-US";
             }
@@ -121,8 +121,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
             }
 
             var match = matchResult[matchResult.Count - 1];
-            var fixedFile = fileName.Substring(match.Index + 1);
-            return fixedFile;
+            return fileName.Substring(match.Index + 1);
         }
     }
 }

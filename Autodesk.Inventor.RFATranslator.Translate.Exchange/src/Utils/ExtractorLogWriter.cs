@@ -258,8 +258,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
         /// </summary>
         private TreeNode CreateTreeNode(string name)
         {
-            TreeNode node = new TreeNode(name);
-            return node;
+            return new TreeNode(name);
         }
 
         /// <summary>
@@ -327,20 +326,20 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
             // Customized combine node.
             if (invPartFeature is global::Inventor.ReferenceFeature)
             {
-                global::Inventor.ReferenceFeature referenceNode = invPartFeature as global::Inventor.ReferenceFeature;
+                global::Inventor.ReferenceFeature referenceFeature = invPartFeature as global::Inventor.ReferenceFeature;
 
                 string realDisplayName; // Get actual display name from inventor.
                 // Name resolution order: the combine map first, then the referenced component
                 // name, then the feature's own name.
-                if (!this._mapDisplayNameToCombineObjectName.TryGetValue(referenceNode.Name, out realDisplayName))
+                if (!this._mapDisplayNameToCombineObjectName.TryGetValue(referenceFeature.Name, out realDisplayName))
                 {
-                    if (null != referenceNode.ReferenceComponent) // Refer to a part or assembly file.
+                    if (null != referenceFeature.ReferenceComponent) // Refer to a part or assembly file.
                     {
-                        realDisplayName = referenceNode.ReferenceComponent.Name;
+                        realDisplayName = referenceFeature.ReferenceComponent.Name;
                     }
                     else
                     {
-                        realDisplayName = referenceNode.Name;
+                        realDisplayName = referenceFeature.Name;
                     }
                 }
 

@@ -58,6 +58,6 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
 
         ParallelConstraint CreateParallelConstraint();
 
-        LinearDimension CreateLinearDimentsion();
+        LinearDimension CreateLinearDimension();
     }
 }

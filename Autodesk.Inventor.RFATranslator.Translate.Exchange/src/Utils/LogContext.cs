@@ -168,9 +168,9 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
             string famType = string.Empty;
             try
             {
-                global::Inventor.BIMComponentDescription bimComponent = InventorAPIUtils.GetBIMComponent(invDocument).ComponentDescription;
+                global::Inventor.BIMComponentDescription componentDescription = InventorAPIUtils.GetBIMComponent(invDocument).ComponentDescription;
                 // get component type
-                int famCat = bimComponent.RevitFamilyCategory;
+                int famCat = componentDescription.RevitFamilyCategory;
                 FileManager fileManager = inventorApp.FileManager;
                 string[] famCatStrings = fileManager.GetRFAFamilyCategories(true);
                 int[] famCatInts = fileManager.GetRFAFamilyCategoryIds();
@@ -183,7 +183,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
                 }
 
                 // get orientation setting
-                switch (bimComponent.OrientationType)
+                switch (componentDescription.OrientationType)
                 {
                     // Other orientation types leave the orientation empty.
                     case BIMComponentOrientationTypeEnum.kBIMComponentModelOrigin:
@@ -193,10 +193,10 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
                         orientManner = ErrorMessages.MessageViewCube;
                         break;
                     case BIMComponentOrientationTypeEnum.kBIMComponentUserCoordinateSystem:
-                        orientManner = bimComponent.UserCoordinateSystemOrientation.Name;
+                        orientManner = componentDescription.UserCoordinateSystemOrientation.Name;
                         break;
                 }
-                famType = bimComponent.FamilyType;
+                famType = componentDescription.FamilyType;
             }
             catch (Exception) { }
 

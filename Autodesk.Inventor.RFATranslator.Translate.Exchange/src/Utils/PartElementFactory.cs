@@ -95,7 +95,7 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Utils
 
         ParallelConstraint IPartElementFactory.CreateParallelConstraint() => new ParallelConstraint();
 
-        LinearDimension IPartElementFactory.CreateLinearDimentsion() => new LinearDimension();
+        LinearDimension IPartElementFactory.CreateLinearDimension() => new LinearDimension();
 
         #endregion Factory
     }
