@@ -125,7 +125,7 @@ internal class RevolutionAsymmetricAngleDefExtractor : IRevolutionDefExtractor
 					endParameter = _auxiliaryParameterExtractor.Extract(endParameter, -1.0, "Revolution_EndAngle");
 				}
 				// Ids and values are read after the possible replacement, so they refer to the
-				// auxiliary startParameter when one was created.
+				// auxiliary parameter when one was created.
 				revolutionAsymmetricAngleDef.StartAngleParamId = startParameter.Id;
 				revolutionAsymmetricAngleDef.StartAngle = startParameter.NumericalValue;
 				revolutionAsymmetricAngleDef.EndAngleParamId = endParameter.Id;

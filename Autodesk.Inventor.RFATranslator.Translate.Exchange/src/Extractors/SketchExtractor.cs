@@ -128,13 +128,13 @@ namespace Autodesk.Inventor.RFATranslator.Translate.Exchange.Extractors
                     var parentSketch = referencedEntity as PlanarSketch;
                     if (null != parentSketch)
                     {
-                        // Get planarEntity from PlanarSketch
+                        // Get the planar entity from PlanarSketch
                         planarEntity = parentSketch.PlanarEntity;
                     }
                 }
                 else
                 {
-                    // Get planarEntity from PlanarSketch
+                    // Get the planar entity from PlanarSketch
                     planarEntity = invSketch.PlanarEntity;
                 }
 
